@@ -317,8 +317,7 @@ namespace _ellaVio
             {
                 extraTex1 = Content.Load<Texture2D>("Game7//7_card");
                 extraTex2 = Content.Load<Texture2D>("Game7//7_button");
-                // Loads a texture from minigame 2's folder, written with a lowercase folder name.
-                extraTex3 = Content.Load<Texture2D>("game3//cupcake");
+                extraTex3 = Content.Load<Texture2D>("Game3//cupcake");
                 enemies[1].sprite = Content.Load<Texture2D>("Game7//7_club");
                 enemies[2].sprite = Content.Load<Texture2D>("Game7//7_diamond");
                 enemies[3].sprite = Content.Load<Texture2D>("Game7//7_heart");
@@ -443,8 +442,8 @@ namespace _ellaVio
                     aBullet.sprite = Content.Load<Texture2D>("Game13//18_laser");
 
                 player.sprite = Content.Load<Texture2D>("Game13//18_bat");
-                extraTex1 = Content.Load<Texture2D>("game13//13_tile");
-                extraTex2 = Content.Load<Texture2D>("game13//0_status");
+                extraTex1 = Content.Load<Texture2D>("Game13//13_tile");
+                extraTex2 = Content.Load<Texture2D>("Game13//0_status");
                 tileOffset = new Vector2(0, 0);
 
                 // Makes new objects in the same 300 splatter slots as minigame 7, this time with
@@ -455,7 +454,7 @@ namespace _ellaVio
                     splatter[k].sprite = Content.Load<Texture2D>("Game13//0_bit");
                 }
 
-                banner = Content.Load<Texture2D>("game13//banner13");
+                banner = Content.Load<Texture2D>("Game13//banner13");
                 gotBanner = true;
             }
 
