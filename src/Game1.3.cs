@@ -570,5 +570,28 @@ namespace _ellaVio
             if (gamePlaying == 10)
                 updateETMD();
         }
+
+        /// <summary>
+        /// Draws the chosen minigame's scene for the playing, lost-life and game-over states, so
+        /// the scene stays in view, frozen, behind the last two. Draw opens the sprite batch and
+        /// puts the border and the pause image on top.
+        /// </summary>
+        public void drawGame()
+        {
+            if (gamePlaying == 1)
+                drawLameInvaders();
+
+            if (gamePlaying == 2)
+                drawGreedyWorm();
+
+            if (gamePlaying == 3)
+                drawDesertRace();
+
+            if (gamePlaying == 4)
+                drawHungryToilet();
+
+            if (gameState == 102)
+                CentreText(bigFont, "GAME OVER", 308, 640, Color.PaleGoldenrod);
+        }
     }	
 }

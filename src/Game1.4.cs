@@ -1176,5 +1176,66 @@ namespace _ellaVio
                 }
             }
         }
+
+        /// <summary>
+        /// The desert scrolls down by tileOffset.Y, drawn one tile higher so no gap opens at the
+        /// top. Cars are tinted as the title tells: blue bulletproof (brain 2), yellow explosive
+        /// (brain 3).
+        /// </summary>
+        public void drawDesertRace()
+        {
+            drawTiles(tileOffset - new Vector2(0, 64), tile);
+            drawBricks();
+            drawEBullets();
+            if (collectables[0].alive)
+                spriteBatch.Draw(collectables[0].sprite, collectables[0].position, Color.White);
+            foreach (GameObject car in enemies)
+            {
+                if (car.alive)
+                {
+                    Color tint = Color.White;
+                    if (car.brain == 2)
+                        tint = Color.Blue;
+                    if (car.brain == 3)
+                        tint = Color.Yellow;
+                    spriteBatch.Draw(car.sprite, car.position, tint);
+                }
+            }
+            drawPBullets();
+            drawPlayer();
+            drawBangs();
+            spriteBatch.Draw(extraTex1, new Vector2(128, 72), Color.White);
+            spriteBatch.DrawString(font, "TIME " + tima + "   CHECKPOINT " + wave, new Vector2(136, 76), Color.White);
+            spriteBatch.DrawString(font, "SCORE " + score, new Vector2(136, 96), Color.White);
+            spriteBatch.DrawString(font, "AMMO " + collectables[6].counter1 + "   SPEED " + (int)theSpeed, new Vector2(136, 116), Color.White);
+        }
+
+        /// <summary>
+        /// All four toilets, tinted per slot, rock from side to side on bCounter while they walk.
+        /// Each shows its oranges above it, and whether a computer plays it or it is stunned.
+        /// </summary>
+        public void drawHungryToilet()
+        {
+            Color[] toiletColour = { Color.White, Color.Yellow, Color.DeepSkyBlue, Color.Red, Color.LimeGreen };
+            drawTiles(Vector2.Zero, tile);
+            drawEBullets();
+            for (int i = 1; i < 5; i++)
+            {
+                GameObject toilet = mPlayer[i];
+                Vector2 centre = new Vector2(toilet.sprite.Width / 2, toilet.sprite.Height / 2);
+                float tilt = 0;
+                if (toilet.velocity.X != 0)
+                    tilt = bCounter == 1 ? 0.15f : -0.15f;
+                spriteBatch.Draw(toilet.sprite, toilet.position + centre, null, toiletColour[i], tilt, centre, 1, SpriteEffects.None, 0);
+                string label = "P" + i + " " + toilet.counter5;
+                if (toilet.cpu)
+                    label = "CPU " + toilet.counter5;
+                if (toilet.counter6 > 0)
+                    label = label + " STUN";
+                spriteBatch.DrawString(font, label, toilet.position - new Vector2(0, 22), toiletColour[i]);
+            }
+            spriteBatch.Draw(player.sprite, new Vector2(128, 72), Color.White);
+            spriteBatch.DrawString(font, "TIME " + Math.Max(lives, 0), new Vector2(140, 90), Color.White);
+        }
     }
 }

@@ -103,6 +103,24 @@ namespace _ellaVio
         }
 
         /// <summary>
+        /// Explosions show their two animation frames (counter1 1 and 2) as the sprite and its
+        /// mirror image.
+        /// </summary>
+        public void drawBangs()
+        {
+            foreach (GameObject go in bang)
+            {
+                if (go.alive)
+                {
+                    SpriteEffects frame = SpriteEffects.None;
+                    if (go.counter1 == 2)
+                        frame = SpriteEffects.FlipHorizontally;
+                    spriteBatch.Draw(go.sprite, go.position, null, Color.White, 0, Vector2.Zero, 1, frame, 0);
+                }
+            }
+        }
+
+        /// <summary>
         /// The banner, if one is loaded, takes the place of the big title text. Each gamePlaying
         /// value from 1 to 10 then draws its own story text and controls.
         /// </summary>

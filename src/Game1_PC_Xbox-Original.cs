@@ -1121,5 +1121,63 @@ namespace _ellaVio
             }
 
         }
+
+        /// <summary>
+        /// The scrolling starfield, the orb, enemies, shots, the ship and explosions, with the
+        /// status band on top at y 72..108, where the ship never goes.
+        /// </summary>
+        public void drawLameInvaders()
+        {
+            drawTiles(tileOffset, tile);
+            drawCollectables();
+            drawEnemies();
+            drawEBullets();
+            drawPBullets();
+            drawPlayer();
+            drawBangs();
+            spriteBatch.Draw(extraTex3, new Vector2(128, 72), Color.White);
+            spriteBatch.DrawString(font, "SCORE " + score + "   LIVES " + lives + "   WAVE " + wave + "   LEFT " + leftToKill, new Vector2(140, 80), Color.White);
+        }
+
+        /// <summary>
+        /// Each grid cell draws the eBullet texture whose index is the cell's value: 1 wall, 2
+        /// cupcake, 10 to 44 worm bodies and heads, tinted by the worm that owns them.
+        /// </summary>
+        public void drawGreedyWorm()
+        {
+            Color[] wormColour = { Color.Yellow, Color.DeepSkyBlue, Color.Red, Color.LimeGreen };
+            drawTiles(Vector2.Zero, tile);
+            for (int x = 1; x < 26; x++)
+            {
+                for (int y = 1; y < 19; y++)
+                {
+                    int value = cell[x, y];
+                    if (value > 0)
+                    {
+                        Color tint = Color.White;
+                        if (value >= 10)
+                            tint = wormColour[value / 10 - 1];
+                        spriteBatch.Draw(eBullet[value].sprite, new Vector2(128 + (x - 1) * 32, 72 + (y - 1) * 32), tint);
+                    }
+                }
+            }
+            if (matchType == 1)
+            {
+                spriteBatch.Draw(sidePanel, new Vector2(928, 72), Color.White);
+                spriteBatch.DrawString(font, "SCORE " + score, new Vector2(940, 90), Color.White);
+            }
+            else
+            {
+                spriteBatch.Draw(extraTex1, new Vector2(928, 72), Color.White);
+                spriteBatch.DrawString(font, "TIME " + tima, new Vector2(940, 90), Color.White);
+                for (int i = 0; i < 4; i++)
+                {
+                    string who = "P" + (i + 1);
+                    if (enemies[i].cpu)
+                        who = "CPU";
+                    spriteBatch.DrawString(font, who + " " + enemies[i].counter6, new Vector2(940, 130 + i * 30), wormColour[i]);
+                }
+            }
+        }
     }
 }

@@ -108,6 +108,14 @@ namespace ellaVio.Tests
             Do(() => Field(name).SetValue(Game, value));
         }
 
+        /// <summary>Reads a value on the game thread.</summary>
+        public T Read<T>(Func<T> read)
+        {
+            T value = default;
+            Do(() => value = read());
+            return value;
+        }
+
         public void Frames(int count)
         {
             long until = Interlocked.Read(ref frame) + count;
