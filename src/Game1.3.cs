@@ -590,6 +590,18 @@ namespace _ellaVio
             if (gamePlaying == 4)
                 drawHungryToilet();
 
+            if (gamePlaying == 7)
+                drawJetPackJack();
+
+            if (gamePlaying == 8)
+                drawFishyFishy();
+
+            if (gamePlaying == 9)
+                drawRevengeBlocks();
+
+            if (gamePlaying == 10)
+                drawETMD();
+
             if (gameState == 102)
                 CentreText(bigFont, "GAME OVER", 308, 640, Color.PaleGoldenrod);
         }

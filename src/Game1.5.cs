@@ -1072,5 +1072,85 @@ namespace _ellaVio
 
             // the Boom-Beams END
         }
+
+        /// <summary>
+        /// The cave, with the teleporter and its warp frames at the delivery zone, then bricks,
+        /// the crate, aliens in their two frames, lasers, jet sparks, blood and Jack facing his
+        /// way. The status strip sits below the floor at y 616.
+        /// </summary>
+        public void drawJetPackJack()
+        {
+            drawTiles(Vector2.Zero, tile);
+            spriteBatch.Draw(extraTex4, new Vector2(1056, 520), Color.White);
+            if (aCounter < 5)
+                spriteBatch.Draw(tBank[0], new Vector2(1056, 520), Color.White);
+            else
+                spriteBatch.Draw(tBank[1], new Vector2(1056, 520), Color.White);
+            drawBricks();
+            drawCollectables();
+            foreach (GameObject alien in enemies)
+            {
+                if (alien.alive)
+                {
+                    // Brain b takes alien b's frames: alien 1 is the enemy's own sprite and
+                    // extraTex2, aliens 2 to 4 are tBank[2..7] in pairs.
+                    Texture2D first = alien.sprite;
+                    Texture2D second = extraTex2;
+                    if (alien.brain > 1)
+                    {
+                        first = tBank[alien.brain * 2 - 2];
+                        second = tBank[alien.brain * 2 - 1];
+                    }
+                    if (aCounter < 5)
+                        spriteBatch.Draw(first, alien.position, Color.White);
+                    else
+                        spriteBatch.Draw(second, alien.position, Color.White);
+                }
+            }
+            drawPBullets();
+            foreach (GameObject spark in star)
+            {
+                if (spark.alive)
+                    spriteBatch.Draw(spark.sprite, spark.position, Color.White);
+            }
+            drawSplatter();
+            if (player.alive)
+            {
+                if (player.counter1 == 1)
+                    spriteBatch.Draw(player.sprite, player.position, Color.White);
+                else
+                    spriteBatch.Draw(extraTex1, player.position, Color.White);
+                if (player.counter3 == 2)
+                    spriteBatch.Draw(collectables[1].sprite, player.position - new Vector2(0, 20), Color.White);
+            }
+            spriteBatch.Draw(extraTex5, new Vector2(128, 616), Color.White);
+            spriteBatch.DrawString(font, "SCORE " + score + "   LIVES " + lives + "   LEVEL " + wave + "   CRATES " + player.counter2, new Vector2(136, 620), Color.White);
+        }
+
+        /// <summary>
+        /// The sea, the ship far behind, three coral layers scrolling at their own speeds, then
+        /// the fish, barrels, spills and the anchor, with the status bar and the health bar
+        /// (lives is health, 1000 at most). Lost life is this game's end.
+        /// </summary>
+        public void drawFishyFishy()
+        {
+            drawTiles(new Vector2(tileOffset.X, 0), extraTex1);
+            spriteBatch.Draw(extraTex2, bricks[0].position, Color.White);
+            drawCoral(bricks[1].position, extraTex3);
+            drawCoral(bricks[2].position, extraTex4);
+            drawCoral(bricks[3].position, extraTex5);
+            drawCollectables();
+            drawEnemies();
+            drawEBullets();
+            drawPlayer();
+            spriteBatch.Draw(tBank[0], new Vector2(128, 72), Color.White);
+            spriteBatch.Draw(tBank[1], new Rectangle(880, 96, tBank[1].Width * Math.Max(lives, 0) / 1000, tBank[1].Height), Color.White);
+            spriteBatch.DrawString(font, "SCORE " + score + "   HEALTH " + lives + "   WAVE " + wave, new Vector2(140, 90), Color.White);
+            if (gameState == 104)
+            {
+                CentreText(bigFont, "GAME OVER", 308, 640, Color.PaleGoldenrod);
+                CentreText(font, "SCORE " + score, 358, 640, Color.Goldenrod);
+            }
+        }
     }
 }

@@ -624,5 +624,35 @@ namespace _ellaVio
             }
         
     } //updaterevengeblocks
+
+    /// <summary>
+    /// The drifting background inside the side walls, bricks in their own colours, the yellow
+    /// bat, balls, lasers and coloured splatter, with the status bar as the top wall.
+    /// </summary>
+    public void drawRevengeBlocks()
+    {
+        drawTiles(tileOffset, extraTex1);
+        for (int y = 104; y < 648; y += tile.Height)
+        {
+            spriteBatch.Draw(tile, new Vector2(128, y), Color.White);
+            spriteBatch.Draw(tile, new Vector2(1120, y), Color.White);
+        }
+        foreach (GameObject g in bricks)
+        {
+            if (g.alive)
+                spriteBatch.Draw(g.sprite, g.position, g.col);
+        }
+        if (player.alive)
+            spriteBatch.Draw(player.sprite, player.position, player.col);
+        foreach (GameObject pB in pBullet)
+        {
+            if (pB.alive)
+                spriteBatch.Draw(pB.sprite, pB.position, pB.col);
+        }
+        drawEBullets();
+        drawSplatterCol();
+        spriteBatch.Draw(extraTex2, new Vector2(128, 72), Color.White);
+        spriteBatch.DrawString(font, "SCORE " + score + "   LIVES " + lives + "   LEVEL " + wave + "   TARGET " + leftToKill + "   NEXT LIFE " + counter[4], new Vector2(140, 78), Color.White);
+    }
     }
 }

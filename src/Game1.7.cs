@@ -1107,5 +1107,47 @@ namespace _ellaVio
         }
 
           
+
+        /// <summary>
+        /// Aliens, shots, power-ups in their weapon colour and explosions, then the joined ships
+        /// in their players' colours (banking left or right as they move, blinking while hit),
+        /// with the side panel on the right.
+        /// </summary>
+        public void drawETMD()
+        {
+            drawTiles(Vector2.Zero, tile);
+            drawEnemies();
+            drawEBullets();
+            drawPBullets();
+            foreach (GameObject powerUp in collectables)
+            {
+                if (powerUp.alive)
+                    spriteBatch.Draw(powerUp.sprite, powerUp.position, powerUp.col);
+            }
+            drawBangs();
+            for (int i = 1; i < 5; i++)
+            {
+                GameObject ship = mPlayer[i];
+                if (ship.alive && ship.counter1 / 4 % 2 == 0)
+                {
+                    Texture2D look = ship.sprite;
+                    if (ship.velocity.X < 0)
+                        look = tBank[0];
+                    if (ship.velocity.X > 0)
+                        look = tBank[2];
+                    spriteBatch.Draw(look, ship.position, ship.col);
+                }
+            }
+            spriteBatch.Draw(extraTex1, new Vector2(933, 72), Color.White);
+            spriteBatch.DrawString(font, "EARTH DEFENCE", new Vector2(945, 90), Color.White);
+            spriteBatch.DrawString(bigFont, counter[1] + "." + counter[2] + "%", new Vector2(945, 115), Color.White);
+            spriteBatch.DrawString(font, "SCORE " + score, new Vector2(945, 170), Color.White);
+            spriteBatch.DrawString(font, "WAVE " + wave, new Vector2(945, 195), Color.White);
+            for (int i = 1; i < 5; i++)
+            {
+                if (mPlayer[i].alive)
+                    spriteBatch.DrawString(font, "P" + i + " WEAPON " + mPlayer[i].counter2, new Vector2(945, 220 + i * 25), mPlayer[i].col);
+            }
+        }
     }
 }

@@ -201,9 +201,9 @@ namespace ellaVio.Tests
 
             public override void Update(GameTime gameTime)
             {
+                Interlocked.Increment(ref fixture.frame);
                 while (fixture.steps.TryDequeue(out Action step))
                     step();
-                Interlocked.Increment(ref fixture.frame);
             }
 
             public override void Draw(GameTime gameTime)
