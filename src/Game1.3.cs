@@ -590,6 +590,9 @@ namespace _ellaVio
             if (gamePlaying == 4)
                 drawHungryToilet();
 
+            if (gamePlaying == 5)
+                drawAllYourBeans();
+
             if (gamePlaying == 7)
                 drawJetPackJack();
 
