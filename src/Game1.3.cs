@@ -593,6 +593,9 @@ namespace _ellaVio
             if (gamePlaying == 5)
                 drawAllYourBeans();
 
+            if (gamePlaying == 6)
+                drawPokerGame();
+
             if (gamePlaying == 7)
                 drawJetPackJack();
 
