@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Threading;
 using _ellaVio;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 using VirtualPad;
 using Xunit;
 

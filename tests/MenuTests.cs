@@ -2,7 +2,6 @@ using System.Diagnostics;
 using System.IO;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using VirtualPad;
 using Xunit;
 
 namespace ellaVio.Tests
