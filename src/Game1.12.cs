@@ -166,13 +166,14 @@ namespace _ellaVio
             return 0;
         }
 
+        static readonly string[] rankName = { "", "A", "2", "3", "4", "5", "6", "7", "8", "9", "10", "J", "Q", "K" };
+
         /// <summary>
         /// The table, five cards with their suit and rank (red for diamonds and hearts), HOLD
         /// under held cards, the DEAL button, the cursor, the credits and the info line.
         /// </summary>
         public void drawPokerGame()
         {
-            string[] rankName = { "", "A", "2", "3", "4", "5", "6", "7", "8", "9", "10", "J", "Q", "K" };
             drawTiles(Vector2.Zero, tile);
             for (int i = 1; i < 6; i++)
             {

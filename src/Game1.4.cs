@@ -1216,7 +1216,6 @@ namespace _ellaVio
         /// </summary>
         public void drawHungryToilet()
         {
-            Color[] toiletColour = { Color.White, Color.Yellow, Color.DeepSkyBlue, Color.Red, Color.LimeGreen };
             drawTiles(Vector2.Zero, tile);
             drawEBullets();
             for (int i = 1; i < 5; i++)
@@ -1226,13 +1225,13 @@ namespace _ellaVio
                 float tilt = 0;
                 if (toilet.velocity.X != 0)
                     tilt = bCounter == 1 ? 0.15f : -0.15f;
-                spriteBatch.Draw(toilet.sprite, toilet.position + centre, null, toiletColour[i], tilt, centre, 1, SpriteEffects.None, 0);
+                spriteBatch.Draw(toilet.sprite, toilet.position + centre, null, playerColour[i - 1], tilt, centre, 1, SpriteEffects.None, 0);
                 string label = "P" + i + " " + toilet.counter5;
                 if (toilet.cpu)
                     label = "CPU " + toilet.counter5;
                 if (toilet.counter6 > 0)
                     label = label + " STUN";
-                spriteBatch.DrawString(font, label, toilet.position - new Vector2(0, 22), toiletColour[i]);
+                spriteBatch.DrawString(font, label, toilet.position - new Vector2(0, 22), playerColour[i - 1]);
             }
             spriteBatch.Draw(player.sprite, new Vector2(128, 72), Color.White);
             spriteBatch.DrawString(font, "TIME " + Math.Max(lives, 0), new Vector2(140, 90), Color.White);

@@ -103,6 +103,12 @@ namespace _ellaVio
         }
 
         /// <summary>
+        /// The colours that tell players 1 to 4 apart where they share one sprite: the worms and
+        /// the toilets.
+        /// </summary>
+        static readonly Color[] playerColour = { Color.Yellow, Color.DeepSkyBlue, Color.Red, Color.LimeGreen };
+
+        /// <summary>
         /// Explosions show their two animation frames (counter1 1 and 2) as the sprite and its
         /// mirror image.
         /// </summary>

@@ -1145,7 +1145,6 @@ namespace _ellaVio
         /// </summary>
         public void drawGreedyWorm()
         {
-            Color[] wormColour = { Color.Yellow, Color.DeepSkyBlue, Color.Red, Color.LimeGreen };
             drawTiles(Vector2.Zero, tile);
             for (int x = 1; x < 26; x++)
             {
@@ -1156,7 +1155,7 @@ namespace _ellaVio
                     {
                         Color tint = Color.White;
                         if (value >= 10)
-                            tint = wormColour[value / 10 - 1];
+                            tint = playerColour[value / 10 - 1];
                         spriteBatch.Draw(eBullet[value].sprite, new Vector2(128 + (x - 1) * 32, 72 + (y - 1) * 32), tint);
                     }
                 }
@@ -1175,7 +1174,7 @@ namespace _ellaVio
                     string who = "P" + (i + 1);
                     if (enemies[i].cpu)
                         who = "CPU";
-                    spriteBatch.DrawString(font, who + " " + enemies[i].counter6, new Vector2(940, 130 + i * 30), wormColour[i]);
+                    spriteBatch.DrawString(font, who + " " + enemies[i].counter6, new Vector2(940, 130 + i * 30), playerColour[i]);
                 }
             }
         }
