@@ -62,6 +62,7 @@ namespace _ellaVio
             }
             player.position += player.velocity;
 
+            bool beansLeft = false;
             foreach (GameObject bean in pBullet)
             {
                 if (bean.alive && bean.hitBox().Intersects(player.hitBox()))
@@ -69,6 +70,10 @@ namespace _ellaVio
                     bean.alive = false;
                     score += 10;
                     PlaySFX(0);
+                }
+                if (bean.alive)
+                {
+                    beansLeft = true;
                 }
             }
 
@@ -80,7 +85,7 @@ namespace _ellaVio
             if (nowGp.Buttons.A == ButtonState.Pressed && oldGp.Buttons.A == ButtonState.Released && player.counter4 <= 0 && !collectables[0].alive)
             {
                 collectables[0].alive = true;
-                collectables[0].position = new Vector2(128 + (beanCellX(player.position.X) - 1) * 32, 72 + (beanCellY(player.position.Y) - 1) * 32);
+                collectables[0].position = beanCorner(beanCellX(player.position.X), beanCellY(player.position.Y));
                 collectables[0].counter1 = 0;
                 player.counter4 = 300;
                 PlaySFX(1);
@@ -125,14 +130,6 @@ namespace _ellaVio
                 }
             }
 
-            bool beansLeft = false;
-            foreach (GameObject bean in pBullet)
-            {
-                if (bean.alive)
-                {
-                    beansLeft = true;
-                }
-            }
             if (!beansLeft)
             {
                 wave++;
@@ -193,7 +190,7 @@ namespace _ellaVio
                 }
             }
             blob.counter1 = pick;
-            blob.destination = new Vector2(128 + (x - 1) * 32, 72 + (y - 1) * 32) + beanStep(pick) * 32;
+            blob.destination = beanCorner(x, y) + beanStep(pick) * 32;
         }
 
         /// <summary>One cell's step in a direction: 1 up, 2 right, 3 down, 4 left; zero for none.</summary>
@@ -204,6 +201,12 @@ namespace _ellaVio
             if (way == 3) { return new Vector2(0, 1); }
             if (way == 4) { return new Vector2(-1, 0); }
             return Vector2.Zero;
+        }
+
+        /// <summary>The top-left corner of maze cell (i,k).</summary>
+        public Vector2 beanCorner(int i, int k)
+        {
+            return new Vector2(128 + (i - 1) * 32, 72 + (k - 1) * 32);
         }
 
         public int beanCellX(float x)
@@ -233,7 +236,7 @@ namespace _ellaVio
                     {
                         look = zoom ? tBank[3] : eBullet[1].sprite;
                     }
-                    spriteBatch.Draw(look, beanSpot(new Vector2(128 + (i - 1) * 32, 72 + (k - 1) * 32), zoom, centre), Color.White);
+                    spriteBatch.Draw(look, beanSpot(beanCorner(i, k), zoom, centre), Color.White);
                 }
             }
             int beansLeft = 0;
