@@ -55,6 +55,8 @@ namespace ellaVio.Tests
             int score = 0;
             fx.Do(() =>
             {
+                // Only this bean on his row, so no bean placed at random is eaten with it.
+                foreach (GameObject other in Beans.Where(b => b.position.Y == billy.position.Y + 7)) other.alive = false;
                 bean = Beans.First(b => b.alive);
                 bean.position = billy.position + new Vector2(-28, 7);
                 score = fx.Value<int>("score");

@@ -201,7 +201,9 @@ namespace ellaVio.Tests
             public override void Update(GameTime gameTime)
             {
                 Interlocked.Increment(ref fixture.frame);
-                while (fixture.steps.TryDequeue(out Action step))
+                // Only the steps queued before this frame run in it, so a step that a test queues
+                // after the one before it has run waits for the next frame.
+                for (int queued = fixture.steps.Count; queued > 0 && fixture.steps.TryDequeue(out Action step); queued--)
                     step();
             }
 
