@@ -91,9 +91,7 @@ namespace ellaVio.Tests
 
         public T Get<T>(string name)
         {
-            T value = default;
-            Do(() => value = Value<T>(name));
-            return value;
+            return Read(() => Value<T>(name));
         }
 
         /// <summary>Reads a field directly: for conditions and steps that run on the game thread.</summary>
