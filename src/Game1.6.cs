@@ -509,7 +509,7 @@ namespace _ellaVio
         }
 
         // random enemy bullet from the bricks
-        if (random.Next(25 - wave) == 1)
+        if (random.Next(Math.Max(2, 25 - wave)) == 1)
         {
             // Picks one of the first 200 brick slots, so bricks must hold at least 200 entries. A
             // dead pick fires nothing.
@@ -534,7 +534,7 @@ namespace _ellaVio
         }
 
         // random movement from the spam bricks
-        if (random.Next(200 - ((wave*10)-5)) == 1)
+        if (random.Next(Math.Max(2, 200 - ((wave*10)-5))) == 1)
         {
             int selection = random.Next(200);
             if (bricks[selection].alive && bricks[selection].col == Color.Red)

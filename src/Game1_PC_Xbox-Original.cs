@@ -182,11 +182,11 @@ namespace _ellaVio
                     {
                         for (int b = 0; b < pBullet.Length; b++)
                         {
-                            if (pBullet[b].alive == true)
+                            // An enemy that one bullet has killed is not tested against the
+                            // other bullets.
+                            if (pBullet[b].alive == true && enemies[a].alive == true)
                             {
                                 
-                                // A bullet that kills one enemy is marked dead but is still tested
-                                // against later enemies in this same frame.
                                 if (enemies[a].hitBox().Intersects(pBullet[b].hitBox()))
                                 {
                                     enemies[a].alive = false;

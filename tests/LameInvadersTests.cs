@@ -73,6 +73,28 @@ namespace ellaVio.Tests
         }
     
         [Fact]
+        public void TwoShotsOnOneEnemyKillItOnce()
+        {
+            GameObject enemy = fx.Value<GameObject[]>("enemies")[0];
+            GameObject[] shots = fx.Value<GameObject[]>("pBullet");
+            int left = fx.Get<int>("leftToKill");
+            fx.Do(() =>
+            {
+                enemy.alive = true;
+                enemy.position = new Vector2(800, 300);
+                for (int i = 0; i < 2; i++)
+                {
+                    shots[i].alive = true;
+                    shots[i].velocity = Vector2.Zero;
+                    shots[i].position = enemy.position;
+                }
+            });
+            fx.Frames(2);
+            Assert.Equal(left - 1, fx.Get<int>("leftToKill"));
+            Assert.Equal(10, fx.Get<int>("score"));
+        }
+
+        [Fact]
         public void PauseFreezesTheGameAndBackLeavesWithTheMusicStopped()
         {
             GameObject player = Player;

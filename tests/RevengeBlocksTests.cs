@@ -1,5 +1,6 @@
 using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using _ellaVio;
 using VirtualPad;
 using Xunit;
@@ -107,6 +108,31 @@ namespace ellaVio.Tests
             });
             Assert.True(fx.Until(() => fx.Value<int>("gameState") == 106, 5));
             Assert.Equal(2, fx.Get<int>("wave"));
+        }
+
+        [Fact]
+        public void BoughtGamePlaysOnPastWaveTwenty()
+        {
+            Guide.IsTrialMode = false;
+            try
+            {
+                fx.Do(() =>
+                {
+                    fx.Set("wave", 20);
+                    GameObject brick = Bricks.Where(b => b.alive).OrderByDescending(b => b.position.Y).First();
+                    brick.col = Color.Green;
+                    brick.counter5 = 1;
+                    BallAt(brick);
+                });
+                Assert.True(fx.Until(() => fx.Value<int>("gameState") == 106, 5));
+                Assert.True(fx.Until(() => fx.Value<int>("gameState") == 101, 260));
+                fx.Frames(60);
+                Assert.Equal(21, fx.Get<int>("wave"));
+            }
+            finally
+            {
+                Guide.IsTrialMode = true;
+            }
         }
 
         [Fact]
