@@ -108,9 +108,7 @@ namespace _ellaVio
                     Rectangle ld = new Rectangle((int)e.position.X, (int)e.position.Y, e.sprite.Width, e.sprite.Height);
                     foreach (GameObject f in eBullet)
                     {
-                        // The hazard's alive flag is not checked, so dead hazards still sitting in
-                        // the band can also make a car swerve or explode.
-                        if (md.Intersects(f.hitBox()) && e.counter1<=0)
+                        if (f.alive && md.Intersects(f.hitBox()) && e.counter1<=0)
                         {
                             if (f.position.X <= e.position.X)
                             {
@@ -127,7 +125,7 @@ namespace _ellaVio
                         // A car that touches a hazard explodes and is respawned. The player still
                         // gets 1000 points, and 3000 in all for brain 2, even though the player
                         // did not shoot it.
-                        if (ld.Intersects(f.hitBox()))
+                        if (f.alive && ld.Intersects(f.hitBox()))
                         {
                             PlaySFX(1);
                             bang[1].alive = true;
@@ -363,7 +361,7 @@ namespace _ellaVio
                 {
                     foreach (GameObject c in enemies)
                     {
-                        if (c.alive)
+                        if (c.alive && b.alive)
                         {
                             a = b.hitBox();
                             if (a.Intersects(c.hitBox()))

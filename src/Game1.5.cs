@@ -56,7 +56,7 @@ namespace _ellaVio
                     {
                         foreach (GameObject b in enemies)
                         {
-                            if (b.alive)
+                            if (b.alive && a.alive)
                             {
                                 Rectangle r = b.hitBox();
                                 if (r.Intersects(a.hitBox()))

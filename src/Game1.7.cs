@@ -28,15 +28,14 @@ namespace _ellaVio
             }
 
             // Each live player shot is tested against every live enemy. A shot dies on its first
-            // hit, but the inner loop keeps going, so one shot can still hit other enemies that
-            // overlap in the same frame.
+            // hit, so it hits only one of the enemies that overlap it.
             foreach (GameObject temp in pBullet)
             {
                 if (temp.alive == true)
                 {
                     foreach (GameObject temp2 in enemies)
                     {
-                        if (temp2.alive == true)
+                        if (temp2.alive == true && temp.alive == true)
                         {
                             if (temp.hitBox().Intersects(temp2.hitBox()))
                             {
@@ -871,8 +870,8 @@ namespace _ellaVio
             if (gamePlaying == 3)
             {
                 deathCounter--;
-                // During this delay, enemies dodge any enemy bullet inside a band 64 px wider on
-                // each side than the sprite, from y 72 to y 648. They sidestep away from the
+                // During this delay, enemies dodge any live enemy bullet inside a band 64 px wider
+                // on each side than the sprite, from y 72 to y 648. They sidestep away from the
                 // bullet at 1 to 4 px per frame.
                 killPBullets();
                 foreach (GameObject temp in enemies)
@@ -884,7 +883,7 @@ namespace _ellaVio
 
                         foreach (GameObject ebul in eBullet)
                         {
-                            if (repeller.Intersects(ebul.hitBox()))
+                            if (ebul.alive && repeller.Intersects(ebul.hitBox()))
                             {
                                 if (ebul.position.X <= temp.position.X)
                                 {
