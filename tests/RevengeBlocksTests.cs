@@ -38,6 +38,15 @@ namespace ellaVio.Tests
             ball.velocity = new Vector2(0, -4);
         }
 
+        // The lowest live brick turned green, with a ball about to hit it.
+        void GreenBrickUnderFire()
+        {
+            GameObject brick = Bricks.Where(b => b.alive).OrderByDescending(b => b.position.Y).First();
+            brick.col = Color.Green;
+            brick.counter5 = 1;
+            BallAt(brick);
+        }
+
         [Fact]
         public void BatMovesBallsBreakBricksAndHitsCostLives()
         {
@@ -99,13 +108,7 @@ namespace ellaVio.Tests
         [Fact]
         public void GreenBrickEndsTheLevel()
         {
-            fx.Do(() =>
-            {
-                GameObject brick = Bricks.Where(b => b.alive).OrderByDescending(b => b.position.Y).First();
-                brick.col = Color.Green;
-                brick.counter5 = 1;
-                BallAt(brick);
-            });
+            fx.Do(GreenBrickUnderFire);
             Assert.True(fx.Until(() => fx.Value<int>("gameState") == 106, 5));
             Assert.Equal(2, fx.Get<int>("wave"));
         }
@@ -119,10 +122,7 @@ namespace ellaVio.Tests
                 fx.Do(() =>
                 {
                     fx.Set("wave", 20);
-                    GameObject brick = Bricks.Where(b => b.alive).OrderByDescending(b => b.position.Y).First();
-                    brick.col = Color.Green;
-                    brick.counter5 = 1;
-                    BallAt(brick);
+                    GreenBrickUnderFire();
                 });
                 Assert.True(fx.Until(() => fx.Value<int>("gameState") == 106, 5));
                 Assert.True(fx.Until(() => fx.Value<int>("gameState") == 101, 260));
