@@ -126,7 +126,7 @@ namespace _ellaVio
                     deathCounter = 100;
                     PlaySFX(2);
                     vibrate(up1, 20, 1.0f);
-                    gameState = 104;
+                    gameState = GameRunning.GS_LOSTLIFE;
                 }
             }
 
@@ -140,7 +140,7 @@ namespace _ellaVio
                 }
                 NLcounter = 300;
                 player.velocity = Vector2.Zero;
-                gameState = 106;
+                gameState = GameRunning.GS_NEXTLEVEL;
             }
         }
 

@@ -354,34 +354,34 @@ namespace _ellaVio
             // Each entry increments index afterwards, so adding a title only needs a new block
             // inserted before the placeholder loop.
             int index = 1;
-            gameInfo[index].setMain("ALL YOUR BEANS ARE BELONG TO US", 1, 5);
+            gameInfo[index].setMain("ALL YOUR BEANS ARE BELONG TO US", 1, GameRunning.ALL_YOUR_BEANS);
             gameInfo[index].setDesc("", "", "", "");
             index = index + 1;
-            gameInfo[index].setMain("DESERT RACE", 1, 3);
+            gameInfo[index].setMain("DESERT RACE", 1, GameRunning.DESERT_RACE);
             gameInfo[index].setDesc("", "", "", "");
             index = index + 1;
-            gameInfo[index].setMain("ETMD - EARTH DEFENCE", 4, 10);
+            gameInfo[index].setMain("ETMD - EARTH DEFENCE", 4, GameRunning.ETMD_EARTHDEFENCE);
             gameInfo[index].setDesc("", "", "", "");
             index = index + 1;
-            gameInfo[index].setMain("FISHY FISHY", 1, 8);
+            gameInfo[index].setMain("FISHY FISHY", 1, GameRunning.FISHY_FISHY);
             gameInfo[index].setDesc("", "", "", "");
             index = index + 1;
-            gameInfo[index].setMain("GREEDY WORM", 4, 2);
+            gameInfo[index].setMain("GREEDY WORM", 4, GameRunning.GREEDY_WORM);
             gameInfo[index].setDesc("", "", "", "");
             index = index + 1;
-            gameInfo[index].setMain("HUNGRY HUNGRY TOILETS", 4, 4);
+            gameInfo[index].setMain("HUNGRY HUNGRY TOILETS", 4, GameRunning.HUNGRY_HUNGRY_TOILET);
             gameInfo[index].setDesc("", "", "", "");
             index = index + 1;
-            gameInfo[index].setMain("JET PACK JACK", 1, 7);
+            gameInfo[index].setMain("JET PACK JACK", 1, GameRunning.JET_PACK_JACK);
             gameInfo[index].setDesc("", "", "", "");
             index = index + 1;
-            gameInfo[index].setMain("LAME INVADERS", 1, 1);
+            gameInfo[index].setMain("LAME INVADERS", 1, GameRunning.LAME_INVADERS);
             gameInfo[index].setDesc("", "", "", "");
             index = index + 1;
-            gameInfo[index].setMain("POOR MAN'S VIDEO POKER", 1, 6);
+            gameInfo[index].setMain("POOR MAN'S VIDEO POKER", 1, GameRunning.POKER_GAME);
             gameInfo[index].setDesc("", "", "", "");
             index = index + 1;
-            gameInfo[index].setMain("REVENGE OF THE BLOCKS", 1, 9);
+            gameInfo[index].setMain("REVENGE OF THE BLOCKS", 1, GameRunning.REVENGE_OF_THE_BLOCKS);
             gameInfo[index].setDesc("", "", "", "");
             index = index + 1;
             // The guard only matters if more than 50 titles are ever listed. In that case no
@@ -391,7 +391,7 @@ namespace _ellaVio
                 // The loop includes slot 50, so gameInfo must have at least 51 elements.
                 for (int s2 = index; s2 <= 50; s2++)
                 {
-                    gameInfo[s2].setMain("!!!!!!!!!", 1, 51);
+                    gameInfo[s2].setMain("!!!!!!!!!", 1, GameRunning.NO_GAME);
                     gameInfo[s2].setDesc("", "", "", "");
                 }
             }

@@ -60,7 +60,7 @@ namespace _ellaVio
                     deathCounter = 200;
                     PlaySFX(1);
                     StopSFX(2);
-                    gameState = 102;
+                    gameState = GameRunning.GS_GAMEOVER;
                 }
             }
 
@@ -89,7 +89,7 @@ namespace _ellaVio
                         StopSFX(2);
                         player.counter6 = b.counter6;
                         vibrate(up1, 20, 1);
-                        gameState = 104;
+                        gameState = GameRunning.GS_LOSTLIFE;
                     }
                 }
             }
@@ -241,7 +241,7 @@ namespace _ellaVio
                             StopSFX(2);
                             updateResetCar(e);
                             player.counter6 = 0;
-                            gameState = 104;
+                            gameState = GameRunning.GS_LOSTLIFE;
                         }
 
                     }
@@ -695,7 +695,7 @@ namespace _ellaVio
                 if (lives < 0)
                 {
                     deathCounter = 200;
-                    gameState = 102;
+                    gameState = GameRunning.GS_GAMEOVER;
 
                 }
 

@@ -752,7 +752,7 @@ namespace _ellaVio
                     counter[1] = 0;
                     counter[2] = 0;
                     deathCounter = 120;
-                    gameState = 102;
+                    gameState = GameRunning.GS_GAMEOVER;
                 }
         }
 
@@ -835,7 +835,7 @@ namespace _ellaVio
         /// </summary>
         public void updateLostLife()
         {
-            if (gamePlaying == 1)
+            if (gamePlaying == GameRunning.LAME_INVADERS)
             {
                 deathCounter--;
                 if (deathCounter <= 1)
@@ -859,15 +859,15 @@ namespace _ellaVio
                     lives--;
                     if (lives > 0)
                     {
-                        gameState = 101;
+                        gameState = GameRunning.GS_GAMERUNNING;
                     }
                     if (lives < 1)
                     {
-                        gameState = 100;
+                        gameState = GameRunning.GS_TITLESCREEN;
                     }
                 }
             }
-            if (gamePlaying == 3)
+            if (gamePlaying == GameRunning.DESERT_RACE)
             {
                 deathCounter--;
                 // During this delay, enemies dodge any live enemy bullet inside a band 64 px wider
@@ -929,7 +929,7 @@ namespace _ellaVio
                     {
                         tima = 0;
                         deathCounter = 120;
-                        gameState = 102;
+                        gameState = GameRunning.GS_GAMEOVER;
                     }
                 }
                     // On respawn, the player is moved 200 px sideways, in a direction set by
@@ -945,7 +945,7 @@ namespace _ellaVio
                         {
                             player.position.X -= 200;
                         }
-                        gameState = 101;
+                        gameState = GameRunning.GS_GAMERUNNING;
                     }
 
 
@@ -966,7 +966,7 @@ namespace _ellaVio
                 }
 
             }
-            if (gamePlaying == 7)
+            if (gamePlaying == GameRunning.JET_PACK_JACK)
             {
                 updateSplatterDown();
                
@@ -976,16 +976,16 @@ namespace _ellaVio
                     if (lives < 1)
                     {
                         deathCounter = 200;
-                        gameState = 102;
+                        gameState = GameRunning.GS_GAMEOVER;
                     }
                     else
                     {
-                        gameState = 101;
+                        gameState = GameRunning.GS_GAMERUNNING;
                     }
                 }
             }
 
-            if (gamePlaying == 5)
+            if (gamePlaying == GameRunning.ALL_YOUR_BEANS)
             {
                 deathCounter--;
                 if (deathCounter <= 0)
@@ -996,7 +996,7 @@ namespace _ellaVio
                         if (lives < 1)
                         {
                             deathCounter = 200;
-                            gameState = 102;
+                            gameState = GameRunning.GS_GAMEOVER;
                         }
                         else
                         {
@@ -1021,19 +1021,19 @@ namespace _ellaVio
                             collectables[0].alive = false;
                             player.counter5 = 1;
                             player.counter4 = 0;
-                            gameState = 101;
+                            gameState = GameRunning.GS_GAMERUNNING;
                         }
                 }
             }
-            if (gamePlaying == 8)
+            if (gamePlaying == GameRunning.FISHY_FISHY)
             {
                 deathCounter--;
                 if (deathCounter <= 0)
                 {
-                    gameState = 100;
+                    gameState = GameRunning.GS_TITLESCREEN;
                 }
             }
-            if (gamePlaying == 9)
+            if (gamePlaying == GameRunning.REVENGE_OF_THE_BLOCKS)
             {
                 player.alive = false;
                 deathCounter--;
@@ -1043,7 +1043,7 @@ namespace _ellaVio
                     if (lives < 1)
                     {
                         deathCounter = 250;
-                        gameState = 102;
+                        gameState = GameRunning.GS_GAMEOVER;
                     }
                     else
                     {
@@ -1060,7 +1060,7 @@ namespace _ellaVio
                         killPBullets();
 
                         player.alive =true;
-                        gameState = 101;
+                        gameState = GameRunning.GS_GAMERUNNING;
                     }
                 }
             }
@@ -1082,7 +1082,7 @@ namespace _ellaVio
                 if (oldGp.Buttons.Start == ButtonState.Released)
                 {
                     matchType = 1;
-                    gameState = 105;
+                    gameState = GameRunning.GS_TITLESTARTSOLO;
                 }
             }
             if (nowGp.Buttons.X == ButtonState.Pressed)
@@ -1090,7 +1090,7 @@ namespace _ellaVio
                 if (oldGp.Buttons.X == ButtonState.Released)
                 {
                     matchType = 3;
-                    gameState = 105;
+                    gameState = GameRunning.GS_TITLESTARTSOLO;
                 }
             }
             if (nowGp.Buttons.B == ButtonState.Pressed)

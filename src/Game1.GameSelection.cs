@@ -83,43 +83,43 @@ namespace _ellaVio
             // Loading is limited to frames where the selection changed, so the content pipeline is
             // not asked for textures every frame.
             if (fresh == true) {
-                if (gamePlaying == 5) {
+                if (gamePlaying == GameRunning.ALL_YOUR_BEANS) {
                     banner = Content.Load<Texture2D>("Game6//banner6");
                     tile = Content.Load<Texture2D>("Game6//shot6");
                 }
-                if (gamePlaying == 3) {
+                if (gamePlaying == GameRunning.DESERT_RACE) {
                     banner = Content.Load<Texture2D>("Game4//banner4");
                     tile = Content.Load<Texture2D>("Game4//shot4");
                 }
-                if (gamePlaying == 10) {
+                if (gamePlaying == GameRunning.ETMD_EARTHDEFENCE) {
                     banner = Content.Load<Texture2D>("Game15//banner15");
                     tile = Content.Load<Texture2D>("Game15//shot15");
                 }
-                if (gamePlaying == 8) {
+                if (gamePlaying == GameRunning.FISHY_FISHY) {
                     banner = Content.Load<Texture2D>("Game12//banner12");
                     tile = Content.Load<Texture2D>("Game12//shot12");
                 }
-                if (gamePlaying == 2) {
+                if (gamePlaying == GameRunning.GREEDY_WORM) {
                     banner = Content.Load<Texture2D>("Game3//banner3");
                     tile = Content.Load<Texture2D>("Game3//shot3");
                 }
-                if (gamePlaying == 4) {
+                if (gamePlaying == GameRunning.HUNGRY_HUNGRY_TOILET) {
                     banner = Content.Load<Texture2D>("Game5//banner5");
                     tile = Content.Load<Texture2D>("Game5//shot5");
                 }
-                if (gamePlaying == 7) {
+                if (gamePlaying == GameRunning.JET_PACK_JACK) {
                     banner = Content.Load<Texture2D>("Game11//banner11");
                     tile = Content.Load<Texture2D>("Game11//shot11");
                 }
-                if (gamePlaying == 1) {
+                if (gamePlaying == GameRunning.LAME_INVADERS) {
                     banner = Content.Load<Texture2D>("Game1//banner1");
                     tile = Content.Load<Texture2D>("Game1//shot1");
                 }
-                if (gamePlaying == 6) {
+                if (gamePlaying == GameRunning.POKER_GAME) {
                     banner = Content.Load<Texture2D>("Game7//banner7");
                     tile = Content.Load<Texture2D>("Game7//shot7");
                 }
-                if (gamePlaying == 9) {
+                if (gamePlaying == GameRunning.REVENGE_OF_THE_BLOCKS) {
                     banner = Content.Load<Texture2D>("Game13//banner13");
                     tile = Content.Load<Texture2D>("Game13//shot13");
                 }
@@ -131,7 +131,7 @@ namespace _ellaVio
                     theSection = 1; 
                     sectCD = 5; 
                     trialCounter = 0; 
-                    gameState = 103;
+                    gameState = GameRunning.GS_LOADING;
                 }
         }
 
@@ -141,7 +141,7 @@ namespace _ellaVio
         /// </summary>
         public void drawLevelLoad()
         {
-            if (gamePlaying == 5)
+            if (gamePlaying == GameRunning.ALL_YOUR_BEANS)
             {
                 spriteBatch.Draw(banner, new Vector2(128, 72), Color.White);
                 CentreText(bigFont,  "LEVEL " + wave, 308, 640, Color.PaleGoldenrod);
@@ -172,7 +172,7 @@ namespace _ellaVio
                     CentreText(font, "Somebody set up us the bean", 388, 640, Color.Goldenrod);
                 }
             }
-            if (gamePlaying == 7)
+            if (gamePlaying == GameRunning.JET_PACK_JACK)
             {
                 spriteBatch.Draw(banner, new Vector2(128, 72), Color.White);
                 CentreText(bigFont, "LEVEL " + wave, 308, 640, Color.PaleGoldenrod);
@@ -181,7 +181,7 @@ namespace _ellaVio
                 if (wave == 1) { CentreText(font, "COLLECT " + wave + " crate to complete level", 358, 640, Color.Goldenrod); }
                 if (wave > 1) { CentreText(font, "COLLECT " + wave + " crates to complete level", 358, 640, Color.Goldenrod); }
             }
-            if (gamePlaying == 9)
+            if (gamePlaying == GameRunning.REVENGE_OF_THE_BLOCKS)
             {
                 spriteBatch.Draw(banner, new Vector2(128, 72), Color.White);
                 // Game 9 draws the title higher than the other intros to leave room for the list

@@ -23,7 +23,7 @@ namespace _ellaVio
         {
             tima = 10;
             timb = 0;
-            if (gamePlaying == 1)
+            if (gamePlaying == GameRunning.LAME_INVADERS)
             {
                 lives = 3;
                 score = 0;
@@ -36,9 +36,9 @@ namespace _ellaVio
                 counter[4] = 1;//score amount for eating enemies
                 killCollectables();
                 MediaPlayer.Play(gameMusic);
-                gameState = 101;
+                gameState = GameRunning.GS_GAMERUNNING;
             }
-            if (gamePlaying == 2)
+            if (gamePlaying == GameRunning.GREEDY_WORM)
             {
                 for (int i = 0; i < 4; i++)
                 {
@@ -111,15 +111,15 @@ namespace _ellaVio
                 // matchType 1 goes straight to play (101); any other value goes to state 107.
                 if (matchType == 1)
                 {//single
-                    gameState = 101;
+                    gameState = GameRunning.GS_GAMERUNNING;
                 }
                 else
                 {//fight
-                    gameState = 107;
+                    gameState = GameRunning.GS_PLAYERS;
                 }
 
             }
-            if (gamePlaying == 3)
+            if (gamePlaying == GameRunning.DESERT_RACE)
             {
                 score = 0;
                 wave = 1;
@@ -199,10 +199,10 @@ namespace _ellaVio
                 collectables[0].position.Y = -600 * 32;
                 collectables[1].alive = false;
                 MediaPlayer.Play(gameMusic);
-                gameState = 101;
+                gameState = GameRunning.GS_GAMERUNNING;
 
             }
-            if (gamePlaying == 4)
+            if (gamePlaying == GameRunning.HUNGRY_HUNGRY_TOILET)
             {
                 score = 0;
                 // lives = 59 is set the same way as leftToCome = 4 * 150, which is 600.
@@ -252,10 +252,10 @@ namespace _ellaVio
                 for (int i = 1; i < 5; i++) padIn[i] = false;
                 padIn[gNum[1]] = true;
                 numPlayers = 1;
-                gameState = 107;
+                gameState = GameRunning.GS_PLAYERS;
 
             }
-            if (gamePlaying == 5)
+            if (gamePlaying == GameRunning.ALL_YOUR_BEANS)
             {
                 score = 0;
                 lives = 3;
@@ -276,9 +276,9 @@ namespace _ellaVio
                 // NLcounter = 300 frames of "next level" display before state 106 hands over to
                 // play.
                 NLcounter = 100 * 3;//next level display
-                gameState = 106;
+                gameState = GameRunning.GS_NEXTLEVEL;
             }
-            if (gamePlaying == 6)
+            if (gamePlaying == GameRunning.POKER_GAME)
             {
                 lives = 10;
                 wave = 1;
@@ -290,9 +290,9 @@ namespace _ellaVio
                 }
                 player.counter1 = 6;//6 mean poker
                 MediaPlayer.Play(gameMusic);
-                gameState = 101;
+                gameState = GameRunning.GS_GAMERUNNING;
             }
-            if (gamePlaying == 7)
+            if (gamePlaying == GameRunning.JET_PACK_JACK)
             {//nano warrior
                 player.alive = true;
                 player.position.X = 1000;
@@ -318,9 +318,9 @@ namespace _ellaVio
                 counter[4] = 0;
                 MediaPlayer.Play(gameMusic);
                 NLcounter = 200;
-                gameState=106;
+                gameState=GameRunning.GS_NEXTLEVEL;
             }
-            if (gamePlaying == 8)
+            if (gamePlaying == GameRunning.FISHY_FISHY)
             {//super Mario
                 killEnemies();
                 killCollectables();
@@ -368,9 +368,9 @@ namespace _ellaVio
                 bricks[3].position.X = 0;
                 bricks[3].position.Y = 0;
                 MediaPlayer.Play(gameMusic);
-                gameState = 101;
+                gameState = GameRunning.GS_GAMERUNNING;
             }
-            if (gamePlaying == 9)
+            if (gamePlaying == GameRunning.REVENGE_OF_THE_BLOCKS)
             {//Tetris
                 player.alive = true;
                 wave = 1;
@@ -430,9 +430,9 @@ namespace _ellaVio
                 counter[4] = 10000;
                 MediaPlayer.Play(gameMusic);
                 NLcounter = 200;
-                gameState=106;
+                gameState=GameRunning.GS_NEXTLEVEL;
             }
-            if (gamePlaying == 10)
+            if (gamePlaying == GameRunning.ETMD_EARTHDEFENCE)
             {//poop
                 bankCount = 0;
                 counter[1] = 100;
@@ -478,7 +478,7 @@ namespace _ellaVio
                 for (int j = 1; j < 5; j++) padIn[j] = false;
                 padIn[gNum[1]] = true;
                 numPlayers = 1;
-                gameState = 107;
+                gameState = GameRunning.GS_PLAYERS;
             }
 
         }

@@ -138,7 +138,7 @@ namespace _ellaVio
             if (gotBanner == false)
                 CentreText(bigFont, gameInfo[gameInfoAt].name, 100, 640, Color.LightBlue);
 
-            if (gamePlaying == 5)
+            if (gamePlaying == GameRunning.ALL_YOUR_BEANS)
             {
                 spriteBatch.DrawString(font, "   Billy The Blob loves to eat Baked Beans. He just can't get enough", new Vector2(138, 270), Color.Goldenrod);
                 spriteBatch.DrawString(font, "of them, but the other blobs don't want him to eat them. You must use", new Vector2(138, 295), Color.Goldenrod);
@@ -153,7 +153,7 @@ namespace _ellaVio
                 spriteBatch.DrawString(bigFont, "TOGGLE ZOOM", new Vector2(318, 550), Color.WhiteSmoke);
             }
 
-            if (gamePlaying == 3)
+            if (gamePlaying == GameRunning.DESERT_RACE)
             {
                 spriteBatch.DrawString(font, "   You must drive as fast as you can to get to each checkpoint. Avoid", new Vector2(138, 270), Color.Goldenrod);
                 spriteBatch.DrawString(font, "enemy cars along the way or shoot them to get bonus time. You get some", new Vector2(138, 295), Color.Goldenrod);
@@ -168,7 +168,7 @@ namespace _ellaVio
                 spriteBatch.DrawString(bigFont, "FIRE", new Vector2(318, 550), Color.WhiteSmoke);
             }
 
-            if (gamePlaying == 10)
+            if (gamePlaying == GameRunning.ETMD_EARTHDEFENCE)
             {
                 spriteBatch.DrawString(font, "   Earth has had it's first encounter with alien life and it's not", new Vector2(138, 270), Color.Goldenrod);
                 spriteBatch.DrawString(font, "friendly. You must not let any aliens past you or they will attack", new Vector2(138, 295), Color.Goldenrod);
@@ -180,7 +180,7 @@ namespace _ellaVio
                 spriteBatch.DrawString(bigFont, "FIRE", new Vector2(318, 460), Color.WhiteSmoke);
             }
 
-            if (gamePlaying == 2)
+            if (gamePlaying == GameRunning.GREEDY_WORM)
             {
                 spriteBatch.DrawString(font, "   All the greey worms in this mud pile are hungry for cup cakes.", new Vector2(138, 270), Color.Goldenrod);
                 spriteBatch.DrawString(font, "SINGLE PLAYER - Survive as long as you can and eat cake for points.", new Vector2(138, 295), Color.Goldenrod);
@@ -190,7 +190,7 @@ namespace _ellaVio
                 spriteBatch.DrawString(bigFont, "MOVE", new Vector2(318, 380), Color.WhiteSmoke);
             }
 
-            if (gamePlaying == 4)
+            if (gamePlaying == GameRunning.HUNGRY_HUNGRY_TOILET)
             {
                 spriteBatch.DrawString(font, "   These toilets are hungry, and what do hungry toilets eat? That's", new Vector2(138, 270), Color.Goldenrod);
                 spriteBatch.DrawString(font, "right! Oranges! Beat the other toilets to score the most points within", new Vector2(138, 295), Color.Goldenrod);
@@ -204,7 +204,7 @@ namespace _ellaVio
                 spriteBatch.DrawString(bigFont, "DASH", new Vector2(318, 550), Color.WhiteSmoke);
             }
 
-            if (gamePlaying == 7)
+            if (gamePlaying == GameRunning.JET_PACK_JACK)
             {
                 spriteBatch.DrawString(font, "   Jack must go into the evil caves of planet Zog to find the stolen", new Vector2(138, 270), Color.Goldenrod);
                 spriteBatch.DrawString(font, "cargo. Armed only with his laser gun and jet pack he must get the cargo", new Vector2(138, 295), Color.Goldenrod);
@@ -218,7 +218,7 @@ namespace _ellaVio
                 spriteBatch.DrawString(bigFont, "FIRE", new Vector2(318, 550), Color.WhiteSmoke);
             }
 
-            if (gamePlaying == 1)
+            if (gamePlaying == GameRunning.LAME_INVADERS)
             {
                 spriteBatch.DrawString(font, "   Oh No! The evil Lame Invaders have decided to take over Earth!", new Vector2(138, 270), Color.Goldenrod);
                 spriteBatch.DrawString(font, "You must take your starfighter and meet them head on. Take out as", new Vector2(138, 295), Color.Goldenrod);
@@ -230,7 +230,7 @@ namespace _ellaVio
                 spriteBatch.DrawString(bigFont, "FIRE", new Vector2(318, 460), Color.WhiteSmoke);
             }
 
-            if (gamePlaying == 6)
+            if (gamePlaying == GameRunning.POKER_GAME)
             {
                 spriteBatch.DrawString(font, "   Welcome to the Poor Man's Video Poker. Each bet is 1 credit. After", new Vector2(138, 270), Color.Goldenrod);
                 spriteBatch.DrawString(font, "the 1st cards are dealt, you can hold cards you want to keep and then", new Vector2(138, 295), Color.Goldenrod);
@@ -242,7 +242,7 @@ namespace _ellaVio
                 spriteBatch.DrawString(bigFont, "SELECT", new Vector2(318, 460), Color.WhiteSmoke);
             }
 
-            if (gamePlaying == 9)
+            if (gamePlaying == GameRunning.REVENGE_OF_THE_BLOCKS)
             {
                 spriteBatch.DrawString(font, "   After years of abuse at the hands of balls and bats everywhere The", new Vector2(138, 270), Color.Goldenrod);
                 spriteBatch.DrawString(font, "Blocks have had enough and they're out for revenge. You must use", new Vector2(138, 295), Color.Goldenrod);
@@ -252,7 +252,7 @@ namespace _ellaVio
                 spriteBatch.DrawString(bigFont, "MOVE", new Vector2(318, 380), Color.WhiteSmoke);
             }
 
-            if (gamePlaying == 8)
+            if (gamePlaying == GameRunning.FISHY_FISHY)
             {
                 spriteBatch.DrawString(font, "   You must guide your fishy through the ocean eating all the little", new Vector2(138, 270), Color.Goldenrod);
                 spriteBatch.DrawString(font, "fish and avoiding the big fish that want to eat you, and other", new Vector2(138, 295), Color.Goldenrod);
@@ -263,10 +263,10 @@ namespace _ellaVio
             }
 
             // Game 2 has a separate multiplayer start on X, so it gets its own prompt.
-            if (gamePlaying != 2)
+            if (gamePlaying != GameRunning.GREEDY_WORM)
                 CentreText(font, "PRESS START TO PLAY", 600, 640, Color.White);
 
-            if (gamePlaying == 2)
+            if (gamePlaying == GameRunning.GREEDY_WORM)
                 CentreText(font, "PRESS 'START' FOR SINGLE PLAYER OR 'X' FOR MULTIPLAYER", 600, 640, Color.White);
         }
 
@@ -364,7 +364,7 @@ namespace _ellaVio
 
             if (deathCounter <= 0)
             {
-                gameState = 100;
+                gameState = GameRunning.GS_TITLESCREEN;
             }
         }
 
@@ -388,7 +388,7 @@ namespace _ellaVio
 
             // Each game block overwrites only the slots it uses. Slots it leaves alone keep the
             // defaults loaded above, so every one of the five always holds a sound.
-            if (gamePlaying == 5)
+            if (gamePlaying == GameRunning.ALL_YOUR_BEANS)
             {
                 sfxSource[0] = Content.Load<SoundEffect>("SFX//sfx0");
                 sfxSource[1] = Content.Load<SoundEffect>("SFX//sfx1");
@@ -397,7 +397,7 @@ namespace _ellaVio
                 gameMusic = Content.Load<Song>("Music//game1");
             }
 
-            if (gamePlaying == 3)
+            if (gamePlaying == GameRunning.DESERT_RACE)
             {
                 sfxSource[0] = Content.Load<SoundEffect>("SFX//sfx0");
                 sfxSource[1] = Content.Load<SoundEffect>("SFX//sfx6");
@@ -407,7 +407,7 @@ namespace _ellaVio
                 gameMusic = Content.Load<Song>("Music//game3");
             }
 
-            if (gamePlaying == 8)
+            if (gamePlaying == GameRunning.FISHY_FISHY)
             {
                 sfxSource[0] = Content.Load<SoundEffect>("SFX//sfx8");
                 sfxSource[1] = Content.Load<SoundEffect>("SFX//sfx2");
@@ -416,7 +416,7 @@ namespace _ellaVio
                 gameMusic = Content.Load<Song>("Music//game4");
             }
 
-            if (gamePlaying == 2)
+            if (gamePlaying == GameRunning.GREEDY_WORM)
             {
                 sfxSource[0] = Content.Load<SoundEffect>("SFX//sfx0");
                 sfxSource[1] = Content.Load<SoundEffect>("SFX//sfx2");
@@ -425,7 +425,7 @@ namespace _ellaVio
                 gameMusic = Content.Load<Song>("Music//game5");
             }
 
-            if (gamePlaying == 4)
+            if (gamePlaying == GameRunning.HUNGRY_HUNGRY_TOILET)
             {
                 sfxSource[0] = Content.Load<SoundEffect>("SFX//sfx0");
                 sfxSource[1] = Content.Load<SoundEffect>("SFX//sfx6");
@@ -435,7 +435,7 @@ namespace _ellaVio
                 gameMusic = Content.Load<Song>("Music//game6");
             }
 
-            if (gamePlaying == 7)
+            if (gamePlaying == GameRunning.JET_PACK_JACK)
             {
                 sfxSource[0] = Content.Load<SoundEffect>("SFX//sfx0");
                 sfxSource[1] = Content.Load<SoundEffect>("SFX//sfx2");
@@ -446,7 +446,7 @@ namespace _ellaVio
                 gameMusic = Content.Load<Song>("Music//game7");
             }
 
-            if (gamePlaying == 1)
+            if (gamePlaying == GameRunning.LAME_INVADERS)
             {
                 sfxSource[0] = Content.Load<SoundEffect>("SFX//sfx6");
                 sfxSource[1] = Content.Load<SoundEffect>("SFX//sfx10");
@@ -455,7 +455,7 @@ namespace _ellaVio
                 gameMusic = Content.Load<Song>("Music//game8");
             }
 
-            if (gamePlaying == 6)
+            if (gamePlaying == GameRunning.POKER_GAME)
             {
                 sfxSource[0] = Content.Load<SoundEffect>("SFX//sfx14");
                 sfxSource[1] = Content.Load<SoundEffect>("SFX//sfx4");
@@ -465,7 +465,7 @@ namespace _ellaVio
                 gameMusic = Content.Load<Song>("Music//game2");
             }
 
-            if (gamePlaying == 9)
+            if (gamePlaying == GameRunning.REVENGE_OF_THE_BLOCKS)
             {
                 sfxSource[0] = Content.Load<SoundEffect>("SFX//sfx2");
                 sfxSource[1] = Content.Load<SoundEffect>("SFX//sfx6");
@@ -475,7 +475,7 @@ namespace _ellaVio
                 gameMusic = Content.Load<Song>("Music//music9");
             }
 
-            if (gamePlaying == 10)
+            if (gamePlaying == GameRunning.ETMD_EARTHDEFENCE)
             {
                 sfxSource[0] = Content.Load<SoundEffect>("SFX//sfx6");
                 sfxSource[1] = Content.Load<SoundEffect>("SFX//sfx10");
@@ -516,7 +516,7 @@ namespace _ellaVio
                 }
                 // In game 7 every instance of slot 4 loops. This runs after the pool is built, so
                 // it overrides the IsLooped = false set in the loop.
-                if (gamePlaying == 7)
+                if (gamePlaying == GameRunning.JET_PACK_JACK)
                 {
                     for (int b = 0; b < 25; b++)
                     {
@@ -616,7 +616,7 @@ namespace _ellaVio
         /// </summary>
         public void updateNextLevel()
         {
-            if (gamePlaying == 5)
+            if (gamePlaying == GameRunning.ALL_YOUR_BEANS)
             {
                 // In trial mode, after wave 3, trialCounter is set to 200 on every tick of the
                 // countdown.
@@ -632,20 +632,20 @@ namespace _ellaVio
                     resetBean();
                     
                     MediaPlayer.Play(gameMusic);
-                    gameState = 101;
+                    gameState = GameRunning.GS_GAMERUNNING;
                 }
             }
 
-            if (gamePlaying == 7)
+            if (gamePlaying == GameRunning.JET_PACK_JACK)
             {
                 NLcounter--;
                 if (NLcounter <= 0)
                 {
-                    gameState = 101;
+                    gameState = GameRunning.GS_GAMERUNNING;
                 }
             }
 
-            if (gamePlaying == 9)
+            if (gamePlaying == GameRunning.REVENGE_OF_THE_BLOCKS)
             {
                 NLcounter--;
                 // Fires once NLcounter drops below 1, which gives the same result as <= 0 for
@@ -669,13 +669,13 @@ namespace _ellaVio
                     leftToKill = 66 + (wave) * 4;
                     leftToCome = 0;
 
-                    gameState = 101;
+                    gameState = GameRunning.GS_GAMERUNNING;
                 }
             }
 
-            if (gamePlaying == 10)
+            if (gamePlaying == GameRunning.ETMD_EARTHDEFENCE)
             {
-                gameState = 101;
+                gameState = GameRunning.GS_GAMERUNNING;
             }
         }
     }

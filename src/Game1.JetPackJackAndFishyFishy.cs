@@ -132,7 +132,7 @@ namespace _ellaVio
                             StopSFX(4);
                             player.alive = false;
                             splatterDown(100, player.position + new Vector2(20, 20));
-                            gameState = 104;
+                            gameState = GameRunning.GS_LOSTLIFE;
                         }
                     }
 
@@ -175,7 +175,7 @@ namespace _ellaVio
                         wave += 1;
                         counter[1] = 1;
                         NLcounter = 200;
-                        gameState = 106;
+                        gameState = GameRunning.GS_NEXTLEVEL;
 
                     }
                     else
@@ -672,7 +672,7 @@ namespace _ellaVio
             {
                 player.alive = false;
                 deathCounter = 60;
-                gameState = 104;
+                gameState = GameRunning.GS_LOSTLIFE;
 
             }
 
@@ -697,7 +697,7 @@ namespace _ellaVio
                             lives = 0;
                             PlaySFX(1);
                             deathCounter = 60;
-                            gameState = 104;
+                            gameState = GameRunning.GS_LOSTLIFE;
                         }
                     }
                 }
@@ -725,7 +725,7 @@ namespace _ellaVio
                                 lives = 0;
                                 deathCounter = 60;
                                 PlaySFX(1);
-                                gameState = 104;
+                                gameState = GameRunning.GS_LOSTLIFE;
                             }
                         }
                     }
@@ -752,7 +752,7 @@ namespace _ellaVio
                                 lives = 0;
                                 deathCounter = 60;
                                 PlaySFX(1);
-                                gameState = 104;
+                                gameState = GameRunning.GS_LOSTLIFE;
                             }
                         }
                     }
@@ -1146,7 +1146,7 @@ namespace _ellaVio
             spriteBatch.Draw(tBank[0], new Vector2(128, 72), Color.White);
             spriteBatch.Draw(tBank[1], new Rectangle(880, 96, tBank[1].Width * Math.Max(lives, 0) / 1000, tBank[1].Height), Color.White);
             spriteBatch.DrawString(font, "SCORE " + score + "   HEALTH " + lives + "   WAVE " + wave, new Vector2(140, 90), Color.White);
-            if (gameState == 104)
+            if (gameState == GameRunning.GS_LOSTLIFE)
             {
                 CentreText(bigFont, "GAME OVER", 308, 640, Color.PaleGoldenrod);
                 CentreText(font, "SCORE " + score, 358, 640, Color.Goldenrod);

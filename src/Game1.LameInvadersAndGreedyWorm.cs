@@ -14,7 +14,7 @@ namespace _ellaVio
     {
         public void updateLameInvaders()
         {
-            if (gameState == 101)
+            if (gameState == GameRunning.GS_GAMERUNNING)
             {
                 // In trial mode, reaching wave 5 sets trialCounter to 150.
                 if (Guide.IsTrialMode)
@@ -83,7 +83,7 @@ namespace _ellaVio
                             bang[a].counter2 = 20;
                         }
                     }
-                    this.gameState = 104;
+                    this.gameState = GameRunning.GS_LOSTLIFE;
                 }
 
 
@@ -604,7 +604,7 @@ namespace _ellaVio
                     {
                         tima = 0;
                         deathCounter = 250;
-                        this.gameState = 102;
+                        this.gameState = GameRunning.GS_GAMEOVER;
                     }
                 }
             }
@@ -921,7 +921,7 @@ namespace _ellaVio
                     {
                         this.PlaySFX(1);
                         this.deathCounter = 200;
-                        this.gameState = 102;
+                        this.gameState = GameRunning.GS_GAMEOVER;
                     }
                 }
             }

@@ -24,7 +24,7 @@ namespace _ellaVio
             // shown sets it back to true once its banner is loaded.
             gotBanner = false;
 
-            if (gamePlaying == 1)
+            if (gamePlaying == GameRunning.LAME_INVADERS)
             {
                 player.sprite = Content.Load<Texture2D>("Game1//ship");
                 player.position = new Vector2(150, 300);
@@ -94,10 +94,10 @@ namespace _ellaVio
                 banner = Content.Load<Texture2D>("Game1//banner1");
                 gotBanner = true;
 
-                gameState = 100;
+                gameState = GameRunning.GS_TITLESCREEN;
             }
 
-            if (gamePlaying == 2)
+            if (gamePlaying == GameRunning.GREEDY_WORM)
             {
                 // Only certain eBullet slots get sprites: 1, 2, then 10-14, 20-24, 30-34 and
                 // 40-44, each group being a body plus four heads facing up, right, down and left.
@@ -158,10 +158,10 @@ namespace _ellaVio
 
                 // Sets a flag for this minigame's own update; nothing in this method reads it.
                 quickInit = true;
-                gameState = 100;
+                gameState = GameRunning.GS_TITLESCREEN;
             }
 
-            if (gamePlaying == 3)
+            if (gamePlaying == GameRunning.DESERT_RACE)
             {
                 extraTex1 = Content.Load<Texture2D>("Game4//drStatus");
 
@@ -199,10 +199,10 @@ namespace _ellaVio
                 banner = Content.Load<Texture2D>("Game4//banner4");
                 gotBanner = true;
 
-                gameState = 100;
+                gameState = GameRunning.GS_TITLESCREEN;
             }
 
-            if (gamePlaying == 4)
+            if (gamePlaying == GameRunning.HUNGRY_HUNGRY_TOILET)
             {
                 foreach (GameObject aBullet in eBullet)
                     aBullet.sprite = Content.Load<Texture2D>("Game5//5_orange");
@@ -221,10 +221,10 @@ namespace _ellaVio
                 banner = Content.Load<Texture2D>("Game5//banner5");
                 gotBanner = true;
 
-                gameState = 100;
+                gameState = GameRunning.GS_TITLESCREEN;
             }
 
-            if (gamePlaying == 5)
+            if (gamePlaying == GameRunning.ALL_YOUR_BEANS)
             {
                 // viewType is set only here; the other minigames leave it as it was.
                 viewType = 1;
@@ -310,10 +310,10 @@ namespace _ellaVio
                     }
                 }
 
-                gameState = 100;
+                gameState = GameRunning.GS_TITLESCREEN;
             }
 
-            if (gamePlaying == 6)
+            if (gamePlaying == GameRunning.POKER_GAME)
             {
                 extraTex1 = Content.Load<Texture2D>("Game7//7_card");
                 extraTex2 = Content.Load<Texture2D>("Game7//7_button");
@@ -328,7 +328,7 @@ namespace _ellaVio
                 gotBanner = true;
             }
 
-            if (gamePlaying == 7)
+            if (gamePlaying == GameRunning.JET_PACK_JACK)
             {
                 player.sprite = Content.Load<Texture2D>("Game11//16_jack_L");
                 extraTex1 = Content.Load<Texture2D>("Game11//16_jack_R");
@@ -386,7 +386,7 @@ namespace _ellaVio
                 gotBanner = true;
             }
 
-            if (gamePlaying == 8)
+            if (gamePlaying == GameRunning.FISHY_FISHY)
             {
                 // No alive flags are reset in this branch; only sprites and the state of eBullet,
                 // bricks[0] and tBank are set.
@@ -428,7 +428,7 @@ namespace _ellaVio
                 gotBanner = true;
             }
 
-            if (gamePlaying == 9)
+            if (gamePlaying == GameRunning.REVENGE_OF_THE_BLOCKS)
             {
                 tile = Content.Load<Texture2D>("Game3//gt_brick");
 
@@ -458,7 +458,7 @@ namespace _ellaVio
                 gotBanner = true;
             }
 
-            if (gamePlaying == 10)
+            if (gamePlaying == GameRunning.ETMD_EARTHDEFENCE)
             {
                 tBank[0] = Content.Load<Texture2D>("Game15//ashipl");
                 tBank[1] = Content.Load<Texture2D>("Game15//aships");
@@ -528,10 +528,10 @@ namespace _ellaVio
             // gamePlaying and not on anything the branch loaded.
             updateLoadSound();
 
-            // Set here for every value of gamePlaying, so the gameState = 100 lines inside the
+            // Set here for every value of gamePlaying, so the same assignments inside the
             // branches only repeat it. It comes after updateLoadSound so that play starts with the
             // sound already loaded.
-            gameState = 100;
+            gameState = GameRunning.GS_TITLESCREEN;
         }
 
         /// <summary>
@@ -540,34 +540,34 @@ namespace _ellaVio
         /// </summary>
         public void updatePlaying()
         {
-            if (gamePlaying == 1)
+            if (gamePlaying == GameRunning.LAME_INVADERS)
                 updateLameInvaders();
 
-            if (gamePlaying == 2)
+            if (gamePlaying == GameRunning.GREEDY_WORM)
                 updateGreedyWorm();
 
-            if (gamePlaying == 3)
+            if (gamePlaying == GameRunning.DESERT_RACE)
                 updateDesertRace();
 
-            if (gamePlaying == 4)
+            if (gamePlaying == GameRunning.HUNGRY_HUNGRY_TOILET)
                 updateHungryToilet();
 
-            if (gamePlaying == 5)
+            if (gamePlaying == GameRunning.ALL_YOUR_BEANS)
                 updateAllYourBeans();
 
-            if (gamePlaying == 6)
+            if (gamePlaying == GameRunning.POKER_GAME)
                 updatePokerGame();
 
-            if (gamePlaying == 7)
+            if (gamePlaying == GameRunning.JET_PACK_JACK)
                 updateJetPackJack();
 
-            if (gamePlaying == 8)
+            if (gamePlaying == GameRunning.FISHY_FISHY)
                 updateFishyFishy();
 
-            if (gamePlaying == 9)
+            if (gamePlaying == GameRunning.REVENGE_OF_THE_BLOCKS)
                 updateRevengeBlocks();
 
-            if (gamePlaying == 10)
+            if (gamePlaying == GameRunning.ETMD_EARTHDEFENCE)
                 updateETMD();
         }
 
@@ -578,37 +578,37 @@ namespace _ellaVio
         /// </summary>
         public void drawGame()
         {
-            if (gamePlaying == 1)
+            if (gamePlaying == GameRunning.LAME_INVADERS)
                 drawLameInvaders();
 
-            if (gamePlaying == 2)
+            if (gamePlaying == GameRunning.GREEDY_WORM)
                 drawGreedyWorm();
 
-            if (gamePlaying == 3)
+            if (gamePlaying == GameRunning.DESERT_RACE)
                 drawDesertRace();
 
-            if (gamePlaying == 4)
+            if (gamePlaying == GameRunning.HUNGRY_HUNGRY_TOILET)
                 drawHungryToilet();
 
-            if (gamePlaying == 5)
+            if (gamePlaying == GameRunning.ALL_YOUR_BEANS)
                 drawAllYourBeans();
 
-            if (gamePlaying == 6)
+            if (gamePlaying == GameRunning.POKER_GAME)
                 drawPokerGame();
 
-            if (gamePlaying == 7)
+            if (gamePlaying == GameRunning.JET_PACK_JACK)
                 drawJetPackJack();
 
-            if (gamePlaying == 8)
+            if (gamePlaying == GameRunning.FISHY_FISHY)
                 drawFishyFishy();
 
-            if (gamePlaying == 9)
+            if (gamePlaying == GameRunning.REVENGE_OF_THE_BLOCKS)
                 drawRevengeBlocks();
 
-            if (gamePlaying == 10)
+            if (gamePlaying == GameRunning.ETMD_EARTHDEFENCE)
                 drawETMD();
 
-            if (gameState == 102)
+            if (gameState == GameRunning.GS_GAMEOVER)
                 CentreText(bigFont, "GAME OVER", 308, 640, Color.PaleGoldenrod);
         }
     }	

@@ -95,7 +95,7 @@ namespace _ellaVio
                     {
                         info = "OUT OF CREDITS";
                         deathCounter = 200;
-                        gameState = 102;
+                        gameState = GameRunning.GS_GAMEOVER;
                     }
                 }
             }

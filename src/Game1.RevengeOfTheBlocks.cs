@@ -77,7 +77,7 @@ namespace _ellaVio
                     splatterDownCol(30, player.position + new Vector2(60, 0), Color.Yellow);
                     splatterDownCol(30, player.position + new Vector2(90, 0), Color.Yellow);
                     // Losing a life switches to state 104, and deathCounter gives it 30 frames.
-                    gameState = 104;
+                    gameState = GameRunning.GS_LOSTLIFE;
                 }
             }
         }
@@ -102,7 +102,7 @@ namespace _ellaVio
                     lives--;
                     vibrate(up1, 20, 1.0f);
                     deathCounter = 30;
-                    gameState = 104;
+                    gameState = GameRunning.GS_LOSTLIFE;
                 }
                 if (g.alive)
                 {
@@ -258,7 +258,7 @@ namespace _ellaVio
                                     // uses the new wave number.
                                     wave++;
                                     NLcounter = 250;
-                                    gameState = 106;
+                                    gameState = GameRunning.GS_NEXTLEVEL;
                                 }
 
                                 numAlive--;

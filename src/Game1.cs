@@ -12,7 +12,7 @@ namespace _ellaVio
     {
         GraphicsDeviceManager graphics;
         SpriteBatch spriteBatch;
-        int gameState = 103;
+        int gameState = GameRunning.GS_LOADING;
         int theSection = 3;
         int sectCD = 200;
         int levelCycle = 1;
@@ -357,7 +357,7 @@ namespace _ellaVio
             }
             if (theSection == 1)
             {
-                if (gameState == 103)
+                if (gameState == GameRunning.GS_LOADING)
                 {
                     sectCD--;
                     if (sectCD <= 0)
@@ -365,7 +365,7 @@ namespace _ellaVio
                         updateLoading();
                     }
                 }
-                if (gameState == 101)//game
+                if (gameState == GameRunning.GS_GAMERUNNING)//game
                 {
                     // Losing the main pad or opening the Guide forces a pause. Only updatePause
                     // can clear it, and it needs a fresh Start press on up1.
@@ -387,36 +387,36 @@ namespace _ellaVio
                     if ((Guide.IsTrialMode) && (trialCounter >= 100.0f))
                     {
                         deathCounter = 300;
-                        gameState = 108;
+                        gameState = GameRunning.GS_TRIALUP;
                     }
                 }//101
-                if (gameState == 104)
+                if (gameState == GameRunning.GS_LOSTLIFE)
                 {
                     updateLostLife();
                 }
-                if (gameState == 100)
+                if (gameState == GameRunning.GS_TITLESCREEN)
                 {
                     updateTitleScreen();
                 }
-                if (gameState == 105)//title start
+                if (gameState == GameRunning.GS_TITLESTARTSOLO)//title start
                 {
                     updateTitleScreenStartSolo();
                 }
-                if (gameState == 106)//level init
+                if (gameState == GameRunning.GS_NEXTLEVEL)//level init
                 {
                     updateNextLevel();
                 }
-                if (gameState == 102)
+                if (gameState == GameRunning.GS_GAMEOVER)
                 {
                     updateGameOver();
                 }
-                if (gameState == 107)//players set choose
+                if (gameState == GameRunning.GS_PLAYERS)//players set choose
                 {
                     updatePlayers();
                 }
                 // When the splash countdown ends, all five SFX channels and the music stop. Then
                 // the game returns to game select, just as Back does from the pause screen.
-                if (gameState == 108)
+                if (gameState == GameRunning.GS_TRIALUP)
                 {
                     deathCounter--;
                     if (deathCounter <= 0)
@@ -463,29 +463,29 @@ namespace _ellaVio
             spriteBatch.Begin();
             if (theSection == 1)//game
             {
-                if (gameState == 103)
+                if (gameState == GameRunning.GS_LOADING)
                 {
                     CentreText(bigFont, "LOADING...", 320, 640, Color.White);
                 }
                 // Playing, lost-life and game-over states share one scene draw, so the playfield
                 // stays visible behind those states.
-                if ((gameState == 101)||(gameState==104)||(gameState==102))
+                if ((gameState == GameRunning.GS_GAMERUNNING)||(gameState==GameRunning.GS_LOSTLIFE)||(gameState==GameRunning.GS_GAMEOVER))
                 {
                     drawGame();
                 }
-                if (gameState == 100)
+                if (gameState == GameRunning.GS_TITLESCREEN)
                 {
                     drawTitleScreen();
                 }
-                if (gameState == 106)
+                if (gameState == GameRunning.GS_NEXTLEVEL)
                 {
                     drawLevelLoad();
                 }
-                if (gameState == 107)
+                if (gameState == GameRunning.GS_PLAYERS)
                 {
                     drawPlayerSelect();
                 }
-                if (gameState == 108)
+                if (gameState == GameRunning.GS_TRIALUP)
                 {
                     spriteBatch.Draw(trisplash, new Vector2(128, 72), Color.White);
                 }
@@ -667,12 +667,12 @@ namespace _ellaVio
                 {
                     updateSetPlayers();
                     // Game 2 reuses tima and timb as its own in-game clock, starting from 100.
-                    if (gamePlaying == 2)
+                    if (gamePlaying == GameRunning.GREEDY_WORM)
                     {
                         tima = 100;
                         timb = 0;
                     }
-                    gameState = 101;
+                    gameState = GameRunning.GS_GAMERUNNING;
                 }
             }
             nowGp = GamePad.GetState(PlayerIndex.One);
@@ -712,7 +712,7 @@ namespace _ellaVio
             }
             // Y from any joined pad zeroes both counters. On the next frame timb goes below zero
             // and tima goes to -1, so the game starts at once.
-            if (gameState == 107)
+            if (gameState == GameRunning.GS_PLAYERS)
             {
                 if ((gb1.Y == ButtonState.Pressed) && (padIn[1]))
                 {
@@ -777,7 +777,7 @@ namespace _ellaVio
         {
             // For game 10, a player object in mPlayer slots 1 to 4 is alive only if that slot
             // joined.
-            if (gamePlaying == 10)
+            if (gamePlaying == GameRunning.ETMD_EARTHDEFENCE)
             {
                 for (int i = 1; i < 5; i++)
                 {
@@ -799,9 +799,9 @@ namespace _ellaVio
                 {
                     up4 = setIndex(gNum[4]);
                 }
-                gameState = 101;
+                gameState = GameRunning.GS_GAMERUNNING;
             }
-            if (gamePlaying == 2)
+            if (gamePlaying == GameRunning.GREEDY_WORM)
             {
                 // Game 2 uses enemies 0 to 3 as the four racers. The first numPlayers of them are
                 // human-controlled and the rest are run by the computer.
@@ -825,9 +825,9 @@ namespace _ellaVio
                 {
                     up4 = setIndex(gNum[4]);
                 }
-                gameState = 101;
+                gameState = GameRunning.GS_GAMERUNNING;
             }
-            if (gamePlaying == 4)
+            if (gamePlaying == GameRunning.HUNGRY_HUNGRY_TOILET)
             {
                 // Game 4 keeps all four mPlayer slots in play. Slots past numPlayers are
                 // computer-controlled.
@@ -851,7 +851,7 @@ namespace _ellaVio
                 {
                     up4 = setIndex(gNum[4]);
                 }
-                gameState = 101;
+                gameState = GameRunning.GS_GAMERUNNING;
             }
         }
 
