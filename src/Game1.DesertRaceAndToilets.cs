@@ -1099,8 +1099,8 @@ namespace _ellaVio
                              mPlayer[i].velocity.Y = 0;
                          }
 
-                         // Brain 3 jump chance is 1 in MAXINTBANK per frame.
-                         if (random.Next(MAXINTBANK) == 1)
+                         // Brain 3 jump chance is 1 in 40 per frame.
+                         if (random.Next(40) == 1)
                          {
                              if (mPlayer[i].position.Y > 579)
                              {

@@ -144,7 +144,7 @@ namespace _ellaVio
                 theSpeed = 0;
                 // leftToKill is set far above what a wave can reach, which keeps the kill count
                 // from ending this game.
-                leftToKill = MAXINTBANK * 15;
+                leftToKill = 40 * 15;
                 leftToCome = 0;
                 badBanked = 80 / 4;
                 bankCount = 0;
@@ -158,7 +158,7 @@ namespace _ellaVio
                 collectables[6].counter2 = 200;//power after bonus
                 collectables[6].counter3 = 0;
 
-                tima = MAXINTBANK;
+                tima = 40;
                 timb = 0;
                 killEBullets();
                 // One brick is placed every 64 pixels down to Y 704, which makes 12 rows. Each row
@@ -513,14 +513,13 @@ namespace _ellaVio
         }
 
         /// <summary>
-        /// Places MAXINTBANK beans at random on empty inner cells, never on the two worm start
-        /// cells. The loop only ends when that many free cells are found, so if MAXINTBANK is
-        /// larger than the free cells it never returns.
+        /// Places 40 beans at random on empty inner cells, never on the two worm start cells.
+        /// The loop only ends when that many free cells are found.
         /// </summary>
         public void resetBean()
         {
             int placed = 0;
-            while (placed < MAXINTBANK)
+            while (placed < 40)
             {
                 int r1 = random.Next(23) + 2;
                 int r2 = random.Next(16) + 2;
@@ -549,7 +548,7 @@ namespace _ellaVio
                     if (cell[i, k] == 2)
                     {
                         cell[i, k] = 0;
-                        // pBullet indexes start at 1, so pBullet needs at least MAXINTBANK + 1
+                        // pBullet indexes start at 1, so pBullet needs at least 41
                         // slots. The cell-to-pixel mapping is X = 136 + (i-1)*32 and Y = 83 +
                         // (k-1)*32; for example, cell (2,2) maps to (168,115).
                         pBullet[j].alive = true;

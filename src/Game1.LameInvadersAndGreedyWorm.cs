@@ -372,7 +372,7 @@ namespace _ellaVio
                 // nextCount is reset only when a spawn succeeds. If the picked slot is alive, the
                 // enemy is not placed and the next frame tries again at once. Spawns come faster
                 // as the wave rises, two frames per wave.
-                if (this.nextCount > MAXINTBANK - this.wave * 2 && this.leftToCome > 0)
+                if (this.nextCount > 40 - this.wave * 2 && this.leftToCome > 0)
                 {
                     // The slot index is 0 to 49, so enemies needs at least 50 entries.
                     int index = random.Next(50);
@@ -495,7 +495,7 @@ namespace _ellaVio
 
                 this.bankCount++;
                 // Enemy fire gets 3 frames more frequent per wave.
-                if (this.bankCount > MAXINTBANK + 23 - this.wave * 3)
+                if (this.bankCount > 40 + 23 - this.wave * 3)
                 {
                     int index = random.Next(50);
                     // Types 1 to 3 fire one flat bullet. Type 4 fires the three-way spread below.
@@ -828,7 +828,7 @@ namespace _ellaVio
                     // Only settled trail cells lose duration and clear at zero. Head markers (lv
                     // plus a direction) and the bonus (2) are left alone until something
                     // overwrites them.
-                    if (this.cell[x, y] == 10 || this.cell[x, y] == 20 || this.cell[x, y] == 30 || this.cell[x, y] == MAXINTBANK)
+                    if (this.cell[x, y] == 10 || this.cell[x, y] == 20 || this.cell[x, y] == 30 || this.cell[x, y] == 40)
                     {
                         this.duration[x, y]--;
                         if (this.duration[x, y] == 0)
@@ -967,7 +967,7 @@ namespace _ellaVio
                             {
                                 pID = 1;
                             }
-                            if (tmp > 29 && tmp < MAXINTBANK)
+                            if (tmp > 29 && tmp < 40)
                             {
                                 pID = 2;
                             }
@@ -1006,7 +1006,7 @@ namespace _ellaVio
                             {
                                 pID = 1;
                             }
-                            if (tmp > 29 && tmp < MAXINTBANK)
+                            if (tmp > 29 && tmp < 40)
                             {
                                 pID = 2;
                             }
