@@ -177,7 +177,7 @@ namespace _ellaVio
                         if (player.position.Y > e.position.Y + 42)
                         {
                             e.position.Y = e.position.Y - 5;
-                            theSpeed = (float)Math.Abs(e.velocity.Y) / 2;
+                            theSpeed = Math.Abs(e.velocity.Y) / 2;
                             e.velocity.Y -= 0.5f;
                         }
                         if (player.position.Y < e.position.Y)

@@ -887,11 +887,11 @@ namespace _ellaVio
                             {
                                 if (ebul.position.X <= temp.position.X)
                                 {
-                                    temp.velocity.X = (float)random.Next(4)+1;
+                                    temp.velocity.X = random.Next(4) + 1;
                                 }
                                 if (ebul.position.X > temp.position.X)
                                 {
-                                    temp.velocity.X = -((float)random.Next(4) + 1);
+                                    temp.velocity.X = -(random.Next(4) + 1);
                                 }
                             }
                         }

@@ -412,7 +412,7 @@ namespace _ellaVio
                                 speed = random.Next(35) + 36;
                             }
 
-                            float speed2 = ((float)speed / 10f); // value will range from 0.6 to 4.0
+                            float speed2 = (speed / 10f); // value will range from 0.6 to 4.0
                             if (bounce == 1) { a.velocity.Y = speed2; }
                             if (bounce == 2) { a.velocity.Y = -speed2; }
                         }
@@ -427,7 +427,7 @@ namespace _ellaVio
                             {
                                 speed = random.Next(35) + 36;
                             }
-                            float speed2 = ((float)speed / 10f); // value will range from 0.6 to 4.0
+                            float speed2 = (speed / 10f); // value will range from 0.6 to 4.0
                             a.velocity.Y -= speed2;
                         }
                         if (vx)
@@ -440,7 +440,7 @@ namespace _ellaVio
                             {
                                 speed = random.Next(35) + 36;
                             }
-                            float speed2 = ((float)speed / 10f); // value will range from 0.6 to 4.0
+                            float speed2 = (speed / 10f); // value will range from 0.6 to 4.0
                             if (bounce == 1) { a.velocity.X = speed2; }
                             if (bounce == 2) { a.velocity.X = -speed2; }
                         }

@@ -1091,7 +1091,7 @@ namespace _ellaVio
                     // moves onto it.
                     this.cell[pX, pY] = lv + this.enemies[eid].counter1;
 
-                    this.enemies[eid].position = new Vector2((float)pX, (float)pY);
+                    this.enemies[eid].position = new Vector2(pX, pY);
                 }
             }
         }
@@ -1106,7 +1106,7 @@ namespace _ellaVio
             // The upward speed is -10 to -19. The X start is 64 to 363 to the right of
             // collectables[0], on the top row.
             car.velocity = new Vector2(0f, -10 - this.random.Next(10));
-            car.position = new Vector2((float)(this.random.Next(300) + collectables[0].position.X + 64), 0f);
+            car.position = new Vector2(this.random.Next(300) + collectables[0].position.X + 64, 0f);
             car.brain = 1;
             car.sprite = player.sprite;
             if (rid == 4)

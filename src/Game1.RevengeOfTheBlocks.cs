@@ -187,7 +187,7 @@ namespace _ellaVio
                                             eb.position = g.position + new Vector2(29, 32);
                                             // Enemy bullets fall faster each wave. Wave 3 gives
                                             // 3.6 + 1.2 = 4.8 px per frame.
-                                            eb.velocity = new Vector2(0, 3.6f + ((float)wave * 0.4f));
+                                            eb.velocity = new Vector2(0, 3.6f + (wave * 0.4f));
                                             spawned = true;
 
                                         }
@@ -203,7 +203,7 @@ namespace _ellaVio
                                             PlaySFX(3);
                                             eb.alive = true;
                                             eb.position = g.position + new Vector2(29, 32);
-                                            eb.velocity = new Vector2(0, 3.6f + ((float)wave * 0.4f));
+                                            eb.velocity = new Vector2(0, 3.6f + (wave * 0.4f));
                                             spawned = true;
 
                                         }
@@ -219,7 +219,7 @@ namespace _ellaVio
                                             PlaySFX(3);
                                             eb.alive = true;
                                             eb.position = g.position + new Vector2(29, 32);
-                                            eb.velocity = new Vector2(3.0f, 3.6f + ((float)wave * 0.4f));
+                                            eb.velocity = new Vector2(3.0f, 3.6f + (wave * 0.4f));
                                             spawned = true;
 
                                         }
@@ -232,7 +232,7 @@ namespace _ellaVio
                                             PlaySFX(3);
                                             eb.alive = true;
                                             eb.position = g.position + new Vector2(29, 32);
-                                            eb.velocity = new Vector2(-3.0f, 3.6f + ((float)wave * 0.4f));
+                                            eb.velocity = new Vector2(-3.0f, 3.6f + (wave * 0.4f));
                                             spawned = true;
 
                                         }
@@ -248,7 +248,7 @@ namespace _ellaVio
                                             // Every live purple brick switches to the fast fall
                                             // speed. At 4 or more, the row shift below no longer
                                             // moves them.
-                                            g2.velocity = new Vector2(0, 4.6f + ((float)wave * 0.4f));
+                                            g2.velocity = new Vector2(0, 4.6f + (wave * 0.4f));
                                         }
                                     }
                                 }
@@ -373,7 +373,7 @@ namespace _ellaVio
                         // 75% at the edge. The remaining share goes to upward speed, so |vx| +
                         // |vy| = speed. Example: half width 64, offset 32, speed 4: 32/64 * 75 =
                         // 37.5, then 0.375 * 4 = 1.5 for vx and vy = -(4 - 1.5) = -2.5.
-                        pos1 = ((float)angle / ((float)(player.sprite.Width / 2))) * 75.0f; // angle of velocity
+                        pos1 = (angle / (player.sprite.Width / 2)) * 75.0f; // angle of velocity
                         pos1 = pos1 / 100.0f;
                         pos1 *= pB.speed; // speed x now sorted out
                         float speedX = Math.Abs(pos1);
@@ -526,7 +526,7 @@ namespace _ellaVio
                         PlaySFX(3);
                         g2.alive = true;
                         g2.position = bricks[selection].position + new Vector2(29, 32);
-                        g2.velocity = new Vector2(0, 3.6f  + ((float)wave * 0.4f));
+                        g2.velocity = new Vector2(0, 3.6f  + (wave * 0.4f));
                         spawned = true;
                     }
                 }
@@ -539,7 +539,7 @@ namespace _ellaVio
             int selection = random.Next(200);
             if (bricks[selection].alive && bricks[selection].col == Color.Red)
             {
-                bricks[selection].velocity = new Vector2(0, 4.6f + ((float)wave * 0.4f));
+                bricks[selection].velocity = new Vector2(0, 4.6f + (wave * 0.4f));
             }
         }
         // Only one extra life can be granted per frame. The next one needs double the current
@@ -578,7 +578,7 @@ namespace _ellaVio
                     int selection = theStack[noStack];
 
                     bricks[selection].alive = true;
-                    bricks[selection].position = new Vector2((float)x, (float)y);
+                    bricks[selection].position = new Vector2(x, y);
                     bricks[selection].velocity = new Vector2(0, 0);
                     bricks[selection].col = Color.Red;
                     bricks[selection].counter5 = 1;

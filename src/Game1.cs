@@ -131,7 +131,7 @@ namespace _ellaVio
         
         protected override void Initialize()
         {
-            Components.Add(new Microsoft.Xna.Framework.GamerServices.GamerServicesComponent(this));
+            Components.Add(new GamerServicesComponent(this));
             graphics.PreferredBackBufferHeight = 720;
             graphics.PreferredBackBufferWidth = 1280;
             graphics.IsFullScreen = true;
@@ -258,12 +258,12 @@ namespace _ellaVio
             // rumble runs at viPow1 on both motors. At zero, the motors are set to 0 every frame.
             if (vibe1 < 1)
             {
-                Microsoft.Xna.Framework.Input.GamePad.SetVibration(up1, 0.0f, 0.0f);
+                GamePad.SetVibration(up1, 0.0f, 0.0f);
             }
             else
             {
                 vibe1--;
-                Microsoft.Xna.Framework.Input.GamePad.SetVibration(up1, viPow1, viPow1);
+                GamePad.SetVibration(up1, viPow1, viPow1);
             }
             // cooldown drops by one per frame down to 0. It is never driven below zero here.
             if (cooldown > 0)
@@ -281,15 +281,12 @@ namespace _ellaVio
                 {
                     padIn[i] = false;
                 }
-                GamePadState gp = GamePad.GetState(PlayerIndex.One);
-                GamePadButtons gb = (GamePadButtons)gp.Buttons;
-                if (gb.Back == ButtonState.Pressed)
+                if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
                 {
                     this.Exit();
                 }
                 nowGp = GamePad.GetState(PlayerIndex.One);
-                GamePadButtons gb1 = (GamePadButtons)nowGp.Buttons;
-                if (gb1.Start == ButtonState.Pressed)
+                if (nowGp.Buttons.Start == ButtonState.Pressed)
                 {
                     up1 = PlayerIndex.One;
                     padIn[1] = true;
@@ -300,8 +297,7 @@ namespace _ellaVio
                     sectCD = 999;
                 }
                 nowGp = GamePad.GetState(PlayerIndex.Two);
-                GamePadButtons gb12 = (GamePadButtons)nowGp.Buttons;
-                if (gb12.Start == ButtonState.Pressed)
+                if (nowGp.Buttons.Start == ButtonState.Pressed)
                 {
                     up1 = PlayerIndex.Two;
                     padIn[2] = true;
@@ -312,8 +308,7 @@ namespace _ellaVio
                     sectCD = 999;
                 }
                 nowGp = GamePad.GetState(PlayerIndex.Three);
-                GamePadButtons gb13 = (GamePadButtons)nowGp.Buttons;
-                if (gb13.Start == ButtonState.Pressed)
+                if (nowGp.Buttons.Start == ButtonState.Pressed)
                 {
                     up1 = PlayerIndex.Three;
                     padIn[3] = true;
@@ -539,12 +534,9 @@ namespace _ellaVio
             // twice.
             oldGp = nowGp;
             nowGp = GamePad.GetState(up1);
-            GamePadButtons gb1 = (GamePadButtons)nowGp.Buttons;
-            GamePadButtons oldgb;
-            if (gb1.Start == ButtonState.Pressed)
+            if (nowGp.Buttons.Start == ButtonState.Pressed)
             {
-                oldgb = (GamePadButtons)oldGp.Buttons;
-                if (oldgb.Start == ButtonState.Released)
+                if (oldGp.Buttons.Start == ButtonState.Released)
                 {
                     paused = false;
                 }
@@ -628,7 +620,7 @@ namespace _ellaVio
                 spriteBatch.DrawString(font, "TRIAL MODE ACTIVE", new Vector2(620, 520), Color.White);
                 // SignedInGamers gives null when no profile is signed in on the main pad. That
                 // case gets the same sign-in message as a profile without purchase rights.
-                Microsoft.Xna.Framework.GamerServices.SignedInGamer curGamer = Gamer.SignedInGamers[up1];
+                SignedInGamer curGamer = Gamer.SignedInGamers[up1];
                 if (curGamer != null)
                 {
                     if (curGamer.Privileges.AllowPurchaseContent)
@@ -679,32 +671,28 @@ namespace _ellaVio
             nowGp2 = GamePad.GetState(PlayerIndex.Two);
             nowGp3 = GamePad.GetState(PlayerIndex.Three);
             nowGp4 = GamePad.GetState(PlayerIndex.Four);
-            GamePadButtons gb1 = (GamePadButtons)nowGp.Buttons;
-            GamePadButtons gb2 = (GamePadButtons)nowGp2.Buttons;
-            GamePadButtons gb3 = (GamePadButtons)nowGp3.Buttons;
-            GamePadButtons gb4 = (GamePadButtons)nowGp4.Buttons;
             // Pressing A on a pad that has not joined gives it the next slot, and gNum records
             // which pad holds that slot. For example, if pad 3 joins after main pad 1, numPlayers
             // becomes 2 and gNum[2] = 3.
-            if ((gb1.A == ButtonState.Pressed) && (updatePlayerCheck(1)))
+            if ((nowGp.Buttons.A == ButtonState.Pressed) && (updatePlayerCheck(1)))
             {
                 numPlayers++;
                 padIn[1] = true;
                 gNum[numPlayers] = 1;
             }
-            if ((gb2.A == ButtonState.Pressed) && (updatePlayerCheck(2)))
+            if ((nowGp2.Buttons.A == ButtonState.Pressed) && (updatePlayerCheck(2)))
             {
                 numPlayers++;
                 padIn[2] = true;
                 gNum[numPlayers] = 2;
             }
-            if ((gb3.A == ButtonState.Pressed) && (updatePlayerCheck(3)))
+            if ((nowGp3.Buttons.A == ButtonState.Pressed) && (updatePlayerCheck(3)))
             {
                 numPlayers++;
                 padIn[3] = true;
                 gNum[numPlayers] = 3;
             }
-            if ((gb4.A == ButtonState.Pressed) && (updatePlayerCheck(4)))
+            if ((nowGp4.Buttons.A == ButtonState.Pressed) && (updatePlayerCheck(4)))
             {
                 numPlayers++;
                 padIn[4] = true;
@@ -714,17 +702,17 @@ namespace _ellaVio
             // and tima goes to -1, so the game starts at once.
             if (gameState == GameRunning.GS_PLAYERS)
             {
-                if ((gb1.Y == ButtonState.Pressed) && (padIn[1]))
+                if ((nowGp.Buttons.Y == ButtonState.Pressed) && (padIn[1]))
                 {
                     tima = 0;
                     timb = 0;
                 }
-                if ((gb2.Y == ButtonState.Pressed) && (padIn[2]))
+                if ((nowGp2.Buttons.Y == ButtonState.Pressed) && (padIn[2]))
                 {
                     tima = 0;
                     timb = 0;
                 }
-                if ((gb3.Y == ButtonState.Pressed) && (padIn[3]))
+                if ((nowGp3.Buttons.Y == ButtonState.Pressed) && (padIn[3]))
                 {
                     tima = 0;
                     timb = 0;
