@@ -878,8 +878,7 @@ namespace _ellaVio
                 {
                     if (temp.alive == true)
                     {
-                        Rectangle repeller;
-                        repeller = new Rectangle((int)temp.position.X - 64, 72, 128 + temp.sprite.Width, 576);
+                        Rectangle repeller = new Rectangle((int)temp.position.X - 64, 72, 128 + temp.sprite.Width, 576);
 
                         foreach (GameObject ebul in eBullet)
                         {

@@ -276,8 +276,7 @@ namespace _ellaVio
         /// </summary>
         public void CentreText(SpriteFont theFont, string theText, float Y, float X, Color aCol)
         {
-            float length = 0;
-            length = theFont.MeasureString(theText).X;
+            float length = theFont.MeasureString(theText).X;
             length = X - length/2;
             spriteBatch.DrawString(theFont, theText, new Vector2(length, Y), aCol);
         }
@@ -602,7 +601,6 @@ namespace _ellaVio
         public void drawCoral(Vector2 theOff, Texture2D sprite)
         {
             int appW = sprite.Width;
-            int appH = sprite.Height;
 
             for (float X = 64 + theOff.X; X < 1152; X += (appW / 2))
             {

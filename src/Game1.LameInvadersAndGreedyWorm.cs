@@ -1068,8 +1068,6 @@ namespace _ellaVio
                     int cX = (int)this.enemies[eid].position.X;
                     int cY = (int)this.enemies[eid].position.Y;
 
-                    pX = 0;
-                    pY = 0;
                     // lv is the player's trail value: 10, 20, 30 or 40.
                     int lv = 10 + eid * 10;
 

@@ -58,8 +58,7 @@ namespace _ellaVio
         {
             // The position is truncated to int. A sprite must be assigned first, or reading its
             // size throws.
-            Rectangle temp = new Rectangle((int)this.position.X, (int)this.position.Y, sprite.Width, sprite.Height);
-            return temp;
+            return new Rectangle((int)this.position.X, (int)this.position.Y, sprite.Width, sprite.Height);
         }
     }
 }
