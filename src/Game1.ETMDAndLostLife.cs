@@ -29,57 +29,57 @@ namespace _ellaVio
 
             // Each live player shot is tested against every live enemy. A shot dies on its first
             // hit, so it hits only one of the enemies that overlap it.
-            foreach (GameObject temp in pBullet)
+            foreach (GameObject aShot in pBullet)
             {
-                if (temp.alive == true)
+                if (aShot.alive == true)
                 {
-                    foreach (GameObject temp2 in enemies)
+                    foreach (GameObject anEnemy in enemies)
                     {
-                        if (temp2.alive == true && temp.alive == true)
+                        if (anEnemy.alive == true && aShot.alive == true)
                         {
-                            if (temp.hitBox().Intersects(temp2.hitBox()))
+                            if (aShot.hitBox().Intersects(anEnemy.hitBox()))
                             {
-                                temp.alive = false;
+                                aShot.alive = false;
                                 // counter1 on an enemy is its remaining hit count. Spawns set it
                                 // to 1, or to 3 for brain 3, so brain 3 takes three hits.
-                                temp2.counter1--;
-                                if (temp2.counter1 < 1)
+                                anEnemy.counter1--;
+                                if (anEnemy.counter1 < 1)
                                 {
                                     // Takes the first idle explosion from the bang pool. If every
                                     // slot is busy, no explosion is shown, but the kill still
                                     // counts.
                                     bool done = false;
-                                    foreach (GameObject temp3 in bang)
+                                    foreach (GameObject aBang in bang)
                                     {
-                                        if (temp3.alive == false && done == false)
+                                        if (aBang.alive == false && done == false)
                                         {
                                             done = true;
-                                            temp3.alive = true;
-                                            temp3.position = temp2.position;
+                                            aBang.alive = true;
+                                            aBang.position = anEnemy.position;
                                             // Explosion counter1 alternates between 1 and 2 as an
                                             // animation frame. counter2 is its lifetime in frames.
-                                            temp3.counter1 = 2;
-                                            temp3.counter2 = 20;
+                                            aBang.counter1 = 2;
+                                            aBang.counter2 = 20;
 
                                         }
                                     }
-                                    temp2.alive = false;
+                                    anEnemy.alive = false;
 
                                     // Points depend on behaviour type, not sprite. Brain 1 gives
                                     // 10, brains 2 and 4 give 30, and brain 3 gives 50.
-                                    if (temp2.brain == 1)
+                                    if (anEnemy.brain == 1)
                                     {
                                         score += 10;
                                     }
-                                    if (temp2.brain == 2)
+                                    if (anEnemy.brain == 2)
                                     {
                                         score += 30;
                                     }
-                                    if (temp2.brain == 3)
+                                    if (anEnemy.brain == 3)
                                     {
                                         score += 50;
                                     }
-                                    if (temp2.brain == 4)
+                                    if (anEnemy.brain == 4)
                                     {
                                         score += 30;
                                     }
@@ -93,38 +93,38 @@ namespace _ellaVio
 
             // Body contact is skipped while counter1 > 0. On a player, counter1 is the
             // invulnerability timer left over from the last hit.
-            foreach (GameObject temp2 in mPlayer)
+            foreach (GameObject aShip in mPlayer)
             {
-                if (temp2.alive == true && temp2.counter1 <= 0)
+                if (aShip.alive == true && aShip.counter1 <= 0)
                 {
-                    foreach (GameObject temp in enemies)
+                    foreach (GameObject anEnemy in enemies)
                     {
-                        if (temp.alive == true)
+                        if (anEnemy.alive == true)
                         {
-                            if (temp2.hitBox().Intersects(temp.hitBox()))
+                            if (aShip.hitBox().Intersects(anEnemy.hitBox()))
                             {
                                 // A ramming enemy is destroyed but gives no score and does not
                                 // drain the reserve.
-                                temp.alive = false;
+                                anEnemy.alive = false;
                                 PlaySFX(0);
                                 bool done = false;
-                                foreach (GameObject temp3 in bang)
+                                foreach (GameObject aBang in bang)
                                 {
-                                    if (temp3.alive == false && done == false)
+                                    if (aBang.alive == false && done == false)
                                     {
                                         done = true;
-                                        temp3.alive = true;
-                                        temp3.position = temp.position;
-                                        temp3.counter1 = 2;
-                                        temp3.counter2 = 20;
+                                        aBang.alive = true;
+                                        aBang.position = anEnemy.position;
+                                        aBang.counter1 = 2;
+                                        aBang.counter2 = 20;
 
                                     }
                                 }
                                 // A hit gives 100 frames of invulnerability. It also drops the
                                 // weapon back to type 1, with a fire cooldown of 15 frames.
-                                temp2.counter1 = 100;
-                                temp2.counter2 = 1;
-                                temp2.counter3 = 15;
+                                aShip.counter1 = 100;
+                                aShip.counter2 = 1;
+                                aShip.counter3 = 15;
                             }
                         }
                     }
@@ -133,34 +133,34 @@ namespace _ellaVio
 
             // Enemy shots are tested without the invulnerability check. A shot that lands during
             // invulnerability restarts the 100-frame timer and resets the weapon again.
-            foreach (GameObject temp2 in mPlayer)
+            foreach (GameObject aShip in mPlayer)
             {
-                if (temp2.alive == true)
+                if (aShip.alive == true)
                 {
-                    foreach (GameObject temp in eBullet)
+                    foreach (GameObject aBullet in eBullet)
                     {
-                        if (temp.alive == true)
+                        if (aBullet.alive == true)
                         {
-                            if (temp2.hitBox().Intersects(temp.hitBox()))
+                            if (aShip.hitBox().Intersects(aBullet.hitBox()))
                             {
-                                temp.alive = false;
+                                aBullet.alive = false;
                                 PlaySFX(0);
                                 bool done = false;
-                                foreach (GameObject temp3 in bang)
+                                foreach (GameObject aBang in bang)
                                 {
-                                    if (temp3.alive == false && done == false)
+                                    if (aBang.alive == false && done == false)
                                     {
                                         done = true;
-                                        temp3.alive = true;
-                                        temp3.position = temp.position;
-                                        temp3.counter1 = 2;
-                                        temp3.counter2 = 20;
+                                        aBang.alive = true;
+                                        aBang.position = aBullet.position;
+                                        aBang.counter1 = 2;
+                                        aBang.counter2 = 20;
 
                                     }
                                 }
-                                temp2.counter1 = 100;
-                                temp2.counter2 = 1;
-                                temp2.counter3 = 15;
+                                aShip.counter1 = 100;
+                                aShip.counter2 = 1;
+                                aShip.counter3 = 15;
                             }
                         }
                     }
@@ -169,39 +169,39 @@ namespace _ellaVio
 
             // Pickups can only be caught while not invulnerable. The pickup colour sets both the
             // weapon type (counter2) and the frames between shots (counter3).
-            foreach (GameObject temp in mPlayer)
+            foreach (GameObject aShip in mPlayer)
             {
-                if (temp.alive == true && temp.counter1<=0)
+                if (aShip.alive == true && aShip.counter1<=0)
                 {
-                    foreach (GameObject temp2 in collectables)
+                    foreach (GameObject aPowerUp in collectables)
                     {
-                        if (temp2.alive == true)
+                        if (aPowerUp.alive == true)
                         {
-                            if (temp2.hitBox().Intersects(temp.hitBox()))
+                            if (aPowerUp.hitBox().Intersects(aShip.hitBox()))
                             {
-                                temp2.alive = false;
+                                aPowerUp.alive = false;
                                 // The weapon table is: Red gives type 1 with 8 frames, Green gives
                                 // type 2 with 12, Blue gives type 3 with 18, and Cyan gives type 4
                                 // with 25. Wider spreads fire more slowly.
-                                if (temp2.col == Color.Red)
+                                if (aPowerUp.col == Color.Red)
                                 {
-                                    temp.counter2 = 1;
-                                    temp.counter3 = 8;
+                                    aShip.counter2 = 1;
+                                    aShip.counter3 = 8;
                                 }
-                                if (temp2.col == Color.Green)
+                                if (aPowerUp.col == Color.Green)
                                 {
-                                    temp.counter2 = 2;
-                                    temp.counter3 = 12;
+                                    aShip.counter2 = 2;
+                                    aShip.counter3 = 12;
                                 }
-                                if (temp2.col == Color.Blue)
+                                if (aPowerUp.col == Color.Blue)
                                 {
-                                    temp.counter2 = 3;
-                                    temp.counter3 = 18;
+                                    aShip.counter2 = 3;
+                                    aShip.counter3 = 18;
                                 }
-                                if (temp2.col == Color.Cyan)
+                                if (aPowerUp.col == Color.Cyan)
                                 {
-                                    temp.counter2 = 4;
-                                    temp.counter3 = 25;
+                                    aShip.counter2 = 4;
+                                    aShip.counter3 = 25;
                                 }
 
                             }
@@ -458,34 +458,34 @@ namespace _ellaVio
 
                 // Brain 2 steers sideways toward the player whose index is held in counter6. It
                 // accelerates 0.2 px per frame per frame, and stops accelerating beyond about ±4.
-                foreach (GameObject temp2 in enemies)
+                foreach (GameObject anEnemy in enemies)
                 {
-                    if (temp2.alive == true)
+                    if (anEnemy.alive == true)
                     {
-                        if (temp2.brain == 2)
+                        if (anEnemy.brain == 2)
                         {
                             // If the tracked player is dead, a new one is picked from 1..4. The
                             // pick may also be dead, in which case it retries next frame.
-                            if (mPlayer[temp2.counter6].alive == false)
+                            if (mPlayer[anEnemy.counter6].alive == false)
                             {
-                                temp2.counter6 = random.Next(4) + 1;
+                                anEnemy.counter6 = random.Next(4) + 1;
                             }
-                            if (mPlayer[temp2.counter6].alive == true)
+                            if (mPlayer[anEnemy.counter6].alive == true)
                             {
-                                float target = mPlayer[temp2.counter6].position.X;
+                                float target = mPlayer[anEnemy.counter6].position.X;
 
-                                if (target < temp2.position.X)
+                                if (target < anEnemy.position.X)
                                 {
-                                    if (temp2.velocity.X > -4)
+                                    if (anEnemy.velocity.X > -4)
                                     {
-                                        temp2.velocity.X -= 0.2f;
+                                        anEnemy.velocity.X -= 0.2f;
                                     }
                                 }
-                                if (target > temp2.position.X)
+                                if (target > anEnemy.position.X)
                                 {
-                                    if (temp2.velocity.X < 4)
+                                    if (anEnemy.velocity.X < 4)
                                     {
-                                        temp2.velocity.X += 0.2f;
+                                        anEnemy.velocity.X += 0.2f;
                                     }
                                 }
 
@@ -496,41 +496,41 @@ namespace _ellaVio
                         // Brain 1 fires with odds of about 1 in 500 per frame, and brain 3 with
                         // about 1 in 100. Shots drop straight down at 5 px per frame from under
                         // the sprite.
-                        if (temp2.brain == 1 && random.Next(500) == 1)
+                        if (anEnemy.brain == 1 && random.Next(500) == 1)
                         {
-                            updateEnemyFire(temp2.position+new Vector2(8,temp2.sprite.Height), new Vector2(0, 5));
+                            updateEnemyFire(anEnemy.position+new Vector2(8,anEnemy.sprite.Height), new Vector2(0, 5));
                         }
-                        if (temp2.brain == 3 && random.Next(100) == 1)
+                        if (anEnemy.brain == 3 && random.Next(100) == 1)
                         {
-                            updateEnemyFire(temp2.position + new Vector2(25, temp2.sprite.Height), new Vector2(0, 5));
+                            updateEnemyFire(anEnemy.position + new Vector2(25, anEnemy.sprite.Height), new Vector2(0, 5));
                         }
 
                         // Brain 4 bounces between the same side walls as the players, 128 and 933
                         // minus width, at a fixed 7 px horizontal speed.
-                        if (temp2.brain == 4)
+                        if (anEnemy.brain == 4)
                         {
-                            if (temp2.position.X <= 128)
+                            if (anEnemy.position.X <= 128)
                             {
-                                temp2.position.X = 128;
-                                temp2.velocity.X = 7;
+                                anEnemy.position.X = 128;
+                                anEnemy.velocity.X = 7;
                             }
-                            if (temp2.position.X > 933 - temp2.sprite.Width)
+                            if (anEnemy.position.X > 933 - anEnemy.sprite.Width)
                             {
-                                temp2.position.X = 933 - temp2.sprite.Width;
-                                temp2.velocity.X = -7;
+                                anEnemy.position.X = 933 - anEnemy.sprite.Width;
+                                anEnemy.velocity.X = -7;
                             }
                         }
 
-                        temp2.position += temp2.velocity;
+                        anEnemy.position += anEnemy.velocity;
                         // Enemies passing y 658 escape and drain the shared reserve. counter[1]
                         // holds whole units and counter[2] holds tenths, borrowing 10 at a time.
                         // For example, counter[2] = 3 minus 5 gives -2, which becomes 8 with
                         // counter[1] reduced by 1. Brain 3 moves sideways and is not charged here.
-                        if (temp2.position.Y > 658)
+                        if (anEnemy.position.Y > 658)
                         {
-                            if (temp2.brain == 1)
+                            if (anEnemy.brain == 1)
                             {
-                                temp2.alive = false;
+                                anEnemy.alive = false;
                                 counter[2] -= 5;
 
                                 if (counter[2] < 0)
@@ -540,14 +540,14 @@ namespace _ellaVio
 
                                 }
                             }
-                            if (temp2.brain == 2)
+                            if (anEnemy.brain == 2)
                             {
-                                temp2.alive = false;
+                                anEnemy.alive = false;
                                 counter[1] -= 1;
                             }
-                            if (temp2.brain == 4)
+                            if (anEnemy.brain == 4)
                             {
-                                temp2.alive = false;
+                                anEnemy.alive = false;
                                 counter[2] -= 3;
                                 if (counter[2] < 0)
                                 {
@@ -560,13 +560,13 @@ namespace _ellaVio
                         // Brain 3 is removed only after fully crossing to the far side in its
                         // direction of travel. Its spawn position, just outside one edge moving
                         // inward, does not trigger this.
-                        if (temp2.position.X < 128 - temp2.sprite.Width && temp2.velocity.X < 0 && temp2.brain == 3)
+                        if (anEnemy.position.X < 128 - anEnemy.sprite.Width && anEnemy.velocity.X < 0 && anEnemy.brain == 3)
                         {
-                            temp2.alive = false;
+                            anEnemy.alive = false;
                         }
-                        if (temp2.position.X > 933 && temp2.velocity.X > 0 && temp2.brain == 3)
+                        if (anEnemy.position.X > 933 && anEnemy.velocity.X > 0 && anEnemy.brain == 3)
                         {
-                            temp2.alive = false;
+                            anEnemy.alive = false;
                         }
                     }
                 }
@@ -762,14 +762,14 @@ namespace _ellaVio
         public void updateEnemyFire(Vector2 origin, Vector2 direct)
         {
             bool done = false;
-            foreach (GameObject temp in eBullet)
+            foreach (GameObject aBullet in eBullet)
             {
-                if (temp.alive == false && done == false)
+                if (aBullet.alive == false && done == false)
                 {
                     done = true;
-                    temp.alive = true;
-                    temp.position = origin;
-                    temp.velocity = direct;
+                    aBullet.alive = true;
+                    aBullet.position = origin;
+                    aBullet.velocity = direct;
                 }
             }
         }
@@ -816,14 +816,14 @@ namespace _ellaVio
         public void ETMDplayerFire(Vector2 origin, Vector2 vel, int gfx)
         {
             bool done = false;
-            foreach (GameObject temp in pBullet)
+            foreach (GameObject aShot in pBullet)
             {
-                if (temp.alive == false && done == false)
+                if (aShot.alive == false && done == false)
                 {
-                    temp.alive = true;
-                    temp.position = origin;
-                    temp.velocity = vel;
-                    temp.sprite = tBank[gfx];
+                    aShot.alive = true;
+                    aShot.position = origin;
+                    aShot.velocity = vel;
+                    aShot.sprite = tBank[gfx];
                     done = true;
                 }
             }
@@ -841,17 +841,17 @@ namespace _ellaVio
                 if (deathCounter <= 1)
                 {
                     player.alive = true;
-                    foreach (GameObject temp in enemies)
+                    foreach (GameObject anEnemy in enemies)
                     {
-                        temp.alive = false;
+                        anEnemy.alive = false;
                     }
-                    foreach (GameObject temp in pBullet)
+                    foreach (GameObject aShot in pBullet)
                     {
-                        temp.alive = false;
+                        aShot.alive = false;
                     }
-                    foreach (GameObject temp in eBullet)
+                    foreach (GameObject aBullet in eBullet)
                     {
-                        temp.alive = false;
+                        aBullet.alive = false;
                     }
                     // Enemies yet to appear are reset to the full kill quota, so the level
                     // restarts its count after a death.
@@ -874,23 +874,23 @@ namespace _ellaVio
                 // on each side than the sprite, from y 72 to y 648. They sidestep away from the
                 // bullet at 1 to 4 px per frame.
                 killPBullets();
-                foreach (GameObject temp in enemies)
+                foreach (GameObject anEnemy in enemies)
                 {
-                    if (temp.alive == true)
+                    if (anEnemy.alive == true)
                     {
-                        Rectangle repeller = new Rectangle((int)temp.position.X - 64, 72, 128 + temp.sprite.Width, 576);
+                        Rectangle repeller = new Rectangle((int)anEnemy.position.X - 64, 72, 128 + anEnemy.sprite.Width, 576);
 
                         foreach (GameObject ebul in eBullet)
                         {
                             if (ebul.alive && repeller.Intersects(ebul.hitBox()))
                             {
-                                if (ebul.position.X <= temp.position.X)
+                                if (ebul.position.X <= anEnemy.position.X)
                                 {
-                                    temp.velocity.X = random.Next(4) + 1;
+                                    anEnemy.velocity.X = random.Next(4) + 1;
                                 }
-                                if (ebul.position.X > temp.position.X)
+                                if (ebul.position.X > anEnemy.position.X)
                                 {
-                                    temp.velocity.X = -(random.Next(4) + 1);
+                                    anEnemy.velocity.X = -(random.Next(4) + 1);
                                 }
                             }
                         }
@@ -899,18 +899,18 @@ namespace _ellaVio
 
                 }
 
-                foreach (GameObject temp in enemies)
+                foreach (GameObject anEnemy in enemies)
                 {
-                    if (temp.alive == true)
+                    if (anEnemy.alive == true)
                     {
-                        temp.position += temp.velocity;
-                        temp.position.Y += theSpeed;
+                        anEnemy.position += anEnemy.velocity;
+                        anEnemy.position.Y += theSpeed;
                     // Enemies that drift beyond ±1440 in y respawn at the top. Their x is set
                     // relative to collectables[0], and they move upward at 5 to 15 px per frame.
-                    if (temp.position.Y<-1440 || temp.position.Y>(720 * 2))
+                    if (anEnemy.position.Y<-1440 || anEnemy.position.Y>(720 * 2))
                         {
-                            temp.velocity = new Vector2(0, -(random.Next(11) + 5));
-                            temp.position = new Vector2(random.Next(300) + collectables[0].position.X + 64, 0);
+                            anEnemy.velocity = new Vector2(0, -(random.Next(11) + 5));
+                            anEnemy.position = new Vector2(random.Next(300) + collectables[0].position.X + 64, 0);
                         }
                     }
                 }
@@ -1002,9 +1002,9 @@ namespace _ellaVio
 
                             player.alive = true;
                             player.position = new Vector2(868, 588);
-                            foreach (GameObject temp in enemies)
+                            foreach (GameObject anEnemy in enemies)
                             {
-                                temp.alive = false;
+                                anEnemy.alive = false;
                             }
                             // Rebuilds the enemy set from slot 1 to slot wave at the same start
                             // point, so the enemies array must hold more than wave entries.

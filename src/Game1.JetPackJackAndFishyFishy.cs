@@ -266,10 +266,10 @@ namespace _ellaVio
 
                     // random.Next(41) gives 0..40, so after the shift and divide the drift is
                     // -2.0..2.0 in 0.1 steps.
-                    float temp1 = random.Next(41) - 20; // -20 to 20
-                    temp1 /= 10; // -2.00 to 2.00
+                    float drift = random.Next(41) - 20; // -20 to 20
+                    drift /= 10; // -2.00 to 2.00
 
-                    star[counter[4]].velocity = new Vector2(temp1, 7);
+                    star[counter[4]].velocity = new Vector2(drift, 7);
 
                     counter[4] += 1;
                     if (counter[4] >= 50)
@@ -301,9 +301,9 @@ namespace _ellaVio
                 {
                     if (b.alive)
                     {
-                        Vector2 temp1 = player.position + new Vector2(player.velocity.X, 0);
+                        Vector2 nextPos = player.position + new Vector2(player.velocity.X, 0);
 
-                        Rectangle r2 = new Rectangle((int)temp1.X + 6, (int)temp1.Y, player.sprite.Width - 12, player.sprite.Height);
+                        Rectangle r2 = new Rectangle((int)nextPos.X + 6, (int)nextPos.Y, player.sprite.Width - 12, player.sprite.Height);
                         if (r2.Intersects(b.hitBox()))
                         {
                             player.velocity.X = 0;
@@ -315,9 +315,9 @@ namespace _ellaVio
                 {
                     if (b.alive)
                     {
-                        Vector2 temp1 = player.position + new Vector2(0, player.velocity.Y);
+                        Vector2 nextPos = player.position + new Vector2(0, player.velocity.Y);
 
-                        Rectangle r2 = new Rectangle((int)temp1.X + 6, (int)temp1.Y, player.sprite.Width - 12, player.sprite.Height);
+                        Rectangle r2 = new Rectangle((int)nextPos.X + 6, (int)nextPos.Y, player.sprite.Width - 12, player.sprite.Height);
                         if (r2.Intersects(b.hitBox()))
                         {
                             player.velocity.Y = 0;
@@ -490,9 +490,9 @@ namespace _ellaVio
                     {
                         if (b.alive)
                         {
-                            Vector2 temp2 = collectables[1].position + new Vector2(0, collectables[1].velocity.Y);
+                            Vector2 nextPos = collectables[1].position + new Vector2(0, collectables[1].velocity.Y);
 
-                            Rectangle r2 = new Rectangle((int)temp2.X, (int)temp2.Y, collectables[1].sprite.Width, collectables[1].sprite.Height);
+                            Rectangle r2 = new Rectangle((int)nextPos.X, (int)nextPos.Y, collectables[1].sprite.Width, collectables[1].sprite.Height);
                             if (r2.Intersects(b.hitBox()))
                             {
                                 collectables[1].velocity.Y = 0;

@@ -953,25 +953,25 @@ namespace _ellaVio
 
                         if (this.cell[pX, pY] != 2 && this.matchType == 2)
                         {
-                            int tmp = this.cell[pX, pY];
+                            int hitCell = this.cell[pX, pY];
                             int pID = 9;
                     
                             // The owner is found from the decade of the cell value: 10s are player
                             // 0, 20s player 1, 30s player 2, 40s player 3. pID stays 9 when no
                             // range matches.
-                            if (tmp > 9 && tmp < 20)
+                            if (hitCell > 9 && hitCell < 20)
                             {
                                 pID = 0;
                             }
-                            if (tmp > 19 && tmp < 30)
+                            if (hitCell > 19 && hitCell < 30)
                             {
                                 pID = 1;
                             }
-                            if (tmp > 29 && tmp < 40)
+                            if (hitCell > 29 && hitCell < 40)
                             {
                                 pID = 2;
                             }
-                            if (tmp > 39 && tmp < 50)
+                            if (hitCell > 39 && hitCell < 50)
                             {
                                 pID = 3;
                             }
@@ -995,22 +995,22 @@ namespace _ellaVio
 
                         if (this.cell[pX, pY] != 2 && this.matchType == 3)
                         {
-                            int tmp = this.cell[pX, pY];
+                            int hitCell = this.cell[pX, pY];
                             int pID = 9;
                     
-                            if (tmp > 9 && tmp < 20)
+                            if (hitCell > 9 && hitCell < 20)
                             {
                                 pID = 0;
                             }
-                            if (tmp > 19 && tmp < 30)
+                            if (hitCell > 19 && hitCell < 30)
                             {
                                 pID = 1;
                             }
-                            if (tmp > 29 && tmp < 40)
+                            if (hitCell > 29 && hitCell < 40)
                             {
                                 pID = 2;
                             }
-                            if (tmp > 39 && tmp < 50)
+                            if (hitCell > 39 && hitCell < 50)
                             {
                                 pID = 3;
                             }
