@@ -15,12 +15,12 @@ namespace _ellaVio
         public void updateDesertRace()
         {
 
-            // timb counts frames inside one second. It wraps at 59, so the block below runs once
-            // every 60 frames; tima is the countdown in those units.
-            timb--;
-            if (timb < 0)
+            // secondFrames counts frames inside one second. It wraps at 59, so the block below runs
+            // once every 60 frames; secondsLeft is the countdown in those units.
+            secondFrames--;
+            if (secondFrames < 0)
             {
-                timb = 59;
+                secondFrames = 59;
 
             
 
@@ -44,14 +44,14 @@ namespace _ellaVio
                     }
                 }
 
-                tima--;
+                secondsLeft--;
                 // Time has run out. Both timers are pinned to zero and the player is killed with
                 // the long 200-frame death delay. gameState 102 differs from the 104 used for
                 // crash deaths.
-                if (tima<0)
+                if (secondsLeft<0)
                 {
-                    tima = 0;
-                    timb = 0;
+                    secondsLeft = 0;
+                    secondFrames = 0;
                     player.alive = false;
                     bang[2].alive = true;
                     bang[2].position = player.position;
@@ -398,7 +398,7 @@ namespace _ellaVio
                 if (collectables[0].hitBox().Intersects(player.hitBox()))
                 {
                     wave++;
-                    tima = tima + 30;
+                    secondsLeft = secondsLeft + 30;
                     PlaySFX(0);
                     // The pickup goes (450 + wave*35) tiles of 64 px above the screen. For
                     // example, at wave 2 that is -(450+70)*64 = -33280.
@@ -1203,7 +1203,7 @@ namespace _ellaVio
             drawPlayer();
             drawBangs();
             spriteBatch.Draw(extraTex1, new Vector2(128, 72), Color.White);
-            spriteBatch.DrawString(font, "TIME " + tima + "   CHECKPOINT " + wave, new Vector2(136, 76), Color.White);
+            spriteBatch.DrawString(font, "TIME " + secondsLeft + "   CHECKPOINT " + wave, new Vector2(136, 76), Color.White);
             spriteBatch.DrawString(font, "SCORE " + score, new Vector2(136, 96), Color.White);
             spriteBatch.DrawString(font, "AMMO " + collectables[6].counter1 + "   SPEED " + (int)theSpeed, new Vector2(136, 116), Color.White);
         }

@@ -916,17 +916,17 @@ namespace _ellaVio
                 }
 
 
-                // timb counts frames from 59 down to 0, and tima drops by one each time timb
-                // wraps. The clock keeps running through the death delay and can end the game from
-                // here.
-                timb--;
-                if (timb < 0)
+                // secondFrames counts frames from 59 down to 0, and secondsLeft drops by one each
+                // time secondFrames wraps. The clock keeps running through the death delay and can
+                // end the game from here.
+                secondFrames--;
+                if (secondFrames < 0)
                 {
-                    timb = 59;
-                    tima--;
-                    if (tima < 0)
+                    secondFrames = 59;
+                    secondsLeft--;
+                    if (secondsLeft < 0)
                     {
-                        tima = 0;
+                        secondsLeft = 0;
                         deathCounter = 120;
                         gameState = GameRunning.GS_GAMEOVER;
                     }

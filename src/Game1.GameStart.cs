@@ -21,8 +21,8 @@ namespace _ellaVio
         /// </summary>
         public void updateTitleScreenStartSolo()
         {
-            tima = 10;
-            timb = 0;
+            secondsLeft = 10;
+            secondFrames = 0;
             if (gamePlaying == GameRunning.LAME_INVADERS)
             {
                 lives = 3;
@@ -158,8 +158,8 @@ namespace _ellaVio
                 collectables[6].counter2 = 200;//power after bonus
                 collectables[6].counter3 = 0;
 
-                tima = 40;
-                timb = 0;
+                secondsLeft = 40;
+                secondFrames = 0;
                 killEBullets();
                 // One brick is placed every 64 pixels down to Y 704, which makes 12 rows. Each row
                 // also gets two eBullets: one just left of the brick (counter6 = 1) and one 448

@@ -586,23 +586,23 @@ namespace _ellaVio
             {
                 trialCounter += 0.03f;
             }
-            // Timed mode: timb counts 59 down to 0, so tima drops once every 60 calls. When tima
-            // runs out, the game ends in state 102.
+            // Timed mode: secondFrames counts 59 down to 0, so secondsLeft drops once every 60
+            // calls. When secondsLeft runs out, the game ends in state 102.
             if (matchType == 3)
             {
-                timb--;
-                if (timb < 0)
+                secondFrames--;
+                if (secondFrames < 0)
                 {
                     // In trial mode, each timer tick adds 3.33 to trialCounter.
                     if (Guide.IsTrialMode)
                     {
                         trialCounter += 3.33f;
                     }
-                    timb = 59;
-                    tima--;
-                    if (tima < 0)
+                    secondFrames = 59;
+                    secondsLeft--;
+                    if (secondsLeft < 0)
                     {
-                        tima = 0;
+                        secondsLeft = 0;
                         deathCounter = 250;
                         this.gameState = GameRunning.GS_GAMEOVER;
                     }
@@ -1166,7 +1166,7 @@ namespace _ellaVio
             else
             {
                 spriteBatch.Draw(extraTex1, new Vector2(928, 72), Color.White);
-                spriteBatch.DrawString(font, "TIME " + tima, new Vector2(940, 90), Color.White);
+                spriteBatch.DrawString(font, "TIME " + secondsLeft, new Vector2(940, 90), Color.White);
                 for (int i = 0; i < 4; i++)
                 {
                     string who = "P" + (i + 1);

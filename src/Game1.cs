@@ -56,8 +56,8 @@ namespace _ellaVio
         float trialCounter = 0.0f;
         bool[] padIn;//controller stuff
         int numPlayers;
-        int tima;//pin side
-        int timb;
+        int secondsLeft;
+        int secondFrames;
         bool paused;
         GameObject[] splatter;
         int splatIndex;
@@ -574,8 +574,8 @@ namespace _ellaVio
                 spriteBatch.Draw(xboxYButton, new Vector2(800, 470), Color.White);
                 CentreText(bigFont, "START", 560, 840, Color.White);
             }
-            // tima is the whole-second countdown shown before the game starts.
-            spriteBatch.DrawString(bigFont, tima.ToString(), new Vector2(650, 430), Color.White);
+            // secondsLeft is the whole-second countdown shown before the game starts.
+            spriteBatch.DrawString(bigFont, secondsLeft.ToString(), new Vector2(650, 430), Color.White);
         }
         public void drawGameSelect()
         {
@@ -644,25 +644,26 @@ namespace _ellaVio
             }
         }
         /// <summary>
-        /// Runs the join screen. timb counts frames from 59 down to 0, and each wrap takes one
-        /// second off tima. When tima goes below zero, the joined players are set up and play
-        /// starts.
+        /// Runs the join screen. secondFrames counts frames from 59 down to 0, and each wrap takes
+        /// one second off secondsLeft. When secondsLeft goes below zero, the joined players are set
+        /// up and play starts.
         /// </summary>
         public void updatePlayers()
         {
-            timb--;
-            if (timb < 0)
+            secondFrames--;
+            if (secondFrames < 0)
             {
-                timb = 59;
-                tima--;
-                if (tima < 0)
+                secondFrames = 59;
+                secondsLeft--;
+                if (secondsLeft < 0)
                 {
                     updateSetPlayers();
-                    // Game 2 reuses tima and timb as its own in-game clock, starting from 100.
+                    // Game 2 reuses secondsLeft and secondFrames as its own in-game clock, starting
+                    // from 100.
                     if (gamePlaying == GameRunning.GREEDY_WORM)
                     {
-                        tima = 100;
-                        timb = 0;
+                        secondsLeft = 100;
+                        secondFrames = 0;
                     }
                     gameState = GameRunning.GS_GAMERUNNING;
                 }
@@ -698,29 +699,29 @@ namespace _ellaVio
                 padIn[4] = true;
                 gNum[numPlayers] = 4;
             }
-            // Y from any joined pad zeroes both counters. On the next frame timb goes below zero
-            // and tima goes to -1, so the game starts at once.
+            // Y from any joined pad zeroes both counters. On the next frame secondFrames goes below
+            // zero and secondsLeft goes to -1, so the game starts at once.
             if (gameState == GameRunning.GS_PLAYERS)
             {
                 if ((nowGp.Buttons.Y == ButtonState.Pressed) && (padIn[1]))
                 {
-                    tima = 0;
-                    timb = 0;
+                    secondsLeft = 0;
+                    secondFrames = 0;
                 }
                 if ((nowGp2.Buttons.Y == ButtonState.Pressed) && (padIn[2]))
                 {
-                    tima = 0;
-                    timb = 0;
+                    secondsLeft = 0;
+                    secondFrames = 0;
                 }
                 if ((nowGp3.Buttons.Y == ButtonState.Pressed) && (padIn[3]))
                 {
-                    tima = 0;
-                    timb = 0;
+                    secondsLeft = 0;
+                    secondFrames = 0;
                 }
                 if ((nowGp4.Buttons.Y== ButtonState.Pressed) && (padIn[4]))
                 {
-                    tima = 0;
-                    timb = 0;
+                    secondsLeft = 0;
+                    secondFrames = 0;
                 }
             }
         }

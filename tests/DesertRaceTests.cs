@@ -28,7 +28,7 @@ namespace ellaVio.Tests
         public void RaceStartsWithThreeCarsSpeedsUpFiresAndCountsDown()
         {
             Assert.Equal(3, fx.Read(() => Cars.Count(c => c.alive)));
-            int time = fx.Get<int>("tima");
+            int time = fx.Get<int>("secondsLeft");
             Pads.Axis(1, "RightY", -1);
             fx.Frames(20);
             Pads.Axis(1, "RightY", 0);
@@ -49,7 +49,7 @@ namespace ellaVio.Tests
             Pads.Axis(1, "RightTrigger", 0);
             Assert.DoesNotContain(fx.Value<GameObject[]>("pBullet"), b => b.alive);
 
-            Assert.True(fx.Until(() => fx.Value<int>("tima") < time, 70));
+            Assert.True(fx.Until(() => fx.Value<int>("secondsLeft") < time, 70));
 
             // The scene: road, status panel, the player's white car.
             GameObject player = Player;
@@ -105,11 +105,11 @@ namespace ellaVio.Tests
         {
             GameObject player = Player;
             GameObject flag = fx.Value<GameObject[]>("collectables")[0];
-            int time = fx.Get<int>("tima");
+            int time = fx.Get<int>("secondsLeft");
             fx.Do(() => flag.position = player.position);
             fx.Frames(2);
             Assert.Equal(2, fx.Get<int>("wave"));
-            Assert.InRange(fx.Get<int>("tima"), time + 29, time + 30);
+            Assert.InRange(fx.Get<int>("secondsLeft"), time + 29, time + 30);
             Assert.True(flag.position.Y < -30000);
             Assert.True(Cars[3].alive);
         }
@@ -117,7 +117,7 @@ namespace ellaVio.Tests
         [Fact]
         public void TimeUpEndsTheRace()
         {
-            fx.Do(() => fx.Set("tima", 0));
+            fx.Do(() => fx.Set("secondsLeft", 0));
             Assert.True(fx.Until(() => fx.Value<int>("gameState") == 102, 70));
             Assert.False(Player.alive);
         }

@@ -114,7 +114,7 @@ namespace ellaVio.Tests
         {
             fx.Press("X");
             fx.Press("Y");
-            fx.Do(() => fx.Set("tima", 0));
+            fx.Do(() => fx.Set("secondsLeft", 0));
             Assert.True(fx.Until(() => fx.Value<int>("gameState") == 102, 70));
             Assert.True(fx.Until(() => fx.Value<int>("gameState") == 100, 260));
         }
