@@ -1096,24 +1096,24 @@ namespace _ellaVio
 
         public void updateResetCar(GameObject car)
         {
-            // The top speed roll is capped at 5. rid 4 is possible only from wave 2 and rid 5 only
+            // The kind roll is capped at 5. Kind 4 is possible only from wave 2 and kind 5 only
             // from wave 3.
-            int sPeed = this.wave + 2;
-            if(sPeed > 5) { sPeed = 5;}
-            int rid = this.random.Next(sPeed) + 1;
+            int kinds = this.wave + 2;
+            if(kinds > 5) { kinds = 5;}
+            int kind = this.random.Next(kinds) + 1;
             // The upward speed is -10 to -19. The X start is 64 to 363 to the right of
             // collectables[0], on the top row.
             car.velocity = new Vector2(0f, -10 - this.random.Next(10));
             car.position = new Vector2(this.random.Next(300) + collectables[0].position.X + 64, 0f);
             car.brain = 1;
             car.sprite = player.sprite;
-            if (rid == 4)
+            if (kind == 4)
             {
                 // Brain 2 always uses the fastest speed, -19.
                 car.brain = 2;
                 car.velocity.Y = -19f;
             }
-            if (rid == 5)
+            if (kind == 5)
             {
                 car.brain = 3;
             }

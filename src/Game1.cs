@@ -102,7 +102,7 @@ namespace _ellaVio
         int[] direction;
         int vibe1 = 0;
         float viPow1 = 0.0f;
-        int[,] cell;//enemey rates
+        int[,] cell;
         int[,] duration;
         bool bonusPresent;
         GameObject[] mPlayer;
