@@ -669,12 +669,12 @@ namespace _ellaVio
                                 // Brain 4 descends at 1.6 px per frame while zigzagging at 7 px
                                 // horizontally.
                                 enemies[l].velocity = new Vector2(0, 1.6f);
-                                int ffin = random.Next(2) + 1;
-                                if (ffin == 1)
+                                int rdir = random.Next(2) + 1;
+                                if (rdir == 1)
                                 {
                                     enemies[l].velocity.X = -7;
                                 }
-                                if (ffin == 2)
+                                if (rdir == 2)
                                 {
                                     enemies[l].velocity.X = 7;
                                 }
